@@ -1,0 +1,30 @@
+using UnityEngine;
+using GUI3D;
+
+public class PadControllerEnabler : MonoBehaviour
+{
+    private GUI3DPadController padController;
+
+    void Awake()
+    {
+        // Subscribed in Awake and never removed, so the handler lives as long as this object.
+        MonoBehaviorSingleton<GUI3DManager>.Instance.TransitionManager.OnChangeState += OnChangeState;
+        padController = GetComponent<GUI3DPadController>();
+    }
+
+    void OnChangeState(string obj)
+    {
+        // Pad navigation is turned off on gameplay screens and the revive screen, and on for every
+        // other state.
+        if(obj == "Hud" || obj == "IntroHud" || obj == "TutorialHud" || obj == "Resurrect") {
+            if(padController != null) {
+                padController.enabled = false;
+            }
+        } 
+        else {
+            if(padController != null) {
+                padController.enabled = true;
+            }
+        }
+    }
+}
