@@ -170,7 +170,7 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 
 	public void WriteStartArray()
 	{
-		var parent = this.scopes.Count > 0 ? this.scopes.Peek() : null;
+		var parent = this.PeekParentScope(NodeKind.Object);
 		this.scopes.Push(new JsonScope(NodeKind.Array, this.depth++));
 		if (parent != null)
 			parent.WriteSeparator(writer, parent.ScopeType() != NodeKind.MemberValue && this.PrettyPrint2(), this.Compact2());
@@ -369,10 +369,10 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 				// count. An exact UTC midnight omits the time fields.
 				if (milliseconds < 0)
 					if (utc.Ticks % TimeSpan.TicksPerDay == 0)
-						return "new Date(" + utc.Year + "," + utc.Month + "," +
+						return "new Date(" + utc.Year + "," + (utc.Month - 1) + "," +
 						       utc.Day + ")";
 					else
-						return "new Date(" + utc.Year + "," + utc.Month + "," +
+						return "new Date(" + utc.Year + "," + (utc.Month - 1) + "," +
 						       utc.Day + "," + utc.Hour + "," + utc.Minute + "," +
 						       utc.Second + "," + utc.Millisecond + ")";
 				return "new Date(" + milliseconds + ")";
@@ -734,7 +734,6 @@ internal class JsonArrayNode : IJsonWritable, IPropertyBag
 		var writer = new JsonWriter(prettyPrint);
 		try
 		{
-			writer.Compact2(format == "pretty");
 			writer.WriteCollection(this.items);
 			return writer.ToString();
 		}

@@ -12,14 +12,13 @@ internal enum NodeKind
 }
 [System.Reflection.DefaultMemberAttribute("Item")] interface IPropertyBag
 {
-    string Value();
+    string GetString();
     double GetNumber();
     /// <summary>
-    /// The setters return an IPropertyBag, so calls can be chained.
+    /// The member getters answer the default when the member is missing.
     /// </summary>
-    IPropertyBag Value(string name, string value);
-    IPropertyBag Value(string name, double value);
-    string Value(string name);
+    IPropertyBag GetMember(string name, string defaultValue);
+    IPropertyBag GetMember(string name, double defaultValue);
 }
 interface IValueAccessor
 {
@@ -45,7 +44,7 @@ interface IValueWriter : IDataWriter, System.IDisposable
     void WriteValue(System.TimeSpan value);
     void WriteValue(bool value);
     void WriteValue(System.Guid value);
-    void WriteNull();
+    void WriteValue();
 }
 interface IObjectWriter : IDataWriter, System.IDisposable
 {

@@ -1,0 +1,12 @@
+using System;
+
+internal static class Program
+{
+	private static void Main(string[] args)
+	{
+		if (args.Length > 0 && args[0] == "api")
+			ApiExample.RunApiExample();
+		else
+			Console.WriteLine("usage: dotnet run --project example -- api   (runs the library example)");
+	}
+}
