@@ -148,18 +148,18 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Calls the named message method if the behaviour's class (or a base class) declares
-		/// one, public or not.
+		/// one with those parameters, public or not.
 		/// </summary>
 		internal static void Send(Behaviour behaviour, string message, params object[] args)
 		{
 			if (!(behaviour is MonoBehaviour))
 				return;
-			var method = Find(behaviour.GetType(), message);
+			var method = Find(behaviour.GetType(), message, args.Length);
 			if (method == null)
 				return;
 			try
 			{
-				method.Invoke(behaviour, method.GetParameters().Length == 0 ? null : args);
+				method.Invoke(behaviour, args);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -167,7 +167,7 @@ namespace UnityEngine
 			}
 		}
 
-		private static MethodInfo Find(Type type, string message)
+		private static MethodInfo Find(Type type, string message, int parameters)
 		{
 			var key = type.FullName + ":" + message;
 			MethodInfo found;
@@ -175,7 +175,7 @@ namespace UnityEngine
 				return found;
 			for (var t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (var method in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (method.Name == message && method.GetParameters().Length <= 1 && !method.IsGenericMethod)
+					if (method.Name == message && method.GetParameters().Length == parameters && !method.IsGenericMethod)
 						found = method;
 			methods[key] = found;
 			return found;

@@ -1,0 +1,6 @@
+/// <summary>
+/// The argument of the event; it carries nothing more.
+/// </summary>
+public class GUI3DOnReleaseEvent
+{
+}
