@@ -64,5 +64,10 @@ namespace UnityEngine
 		{
 			get { return Host.DeviceUniqueIdentifier; }
 		}
+
+		public static string deviceModel
+		{
+			get { return Host.DeviceModel; }
+		}
 	}
 }

@@ -23,6 +23,8 @@ namespace UnityEngine
 		public static NetworkReachability InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		/// <summary>What SystemInfo.deviceUniqueIdentifier answers.</summary>
 		public static string DeviceUniqueIdentifier = Environment.MachineName;
+		/// <summary>What SystemInfo.deviceModel answers.</summary>
+		public static string DeviceModel = "PC";
 		/// <summary>Set once a script calls Application.Quit.</summary>
 		public static bool QuitRequested;
 		/// <summary>What Application.loadedLevelName answers; Application.LoadLevel sets it.</summary>
@@ -49,6 +51,7 @@ namespace UnityEngine
 			IsEditor = false;
 			InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			DeviceUniqueIdentifier = Environment.MachineName;
+			DeviceModel = "PC";
 			QuitRequested = false;
 			LoadedLevel = "";
 		}

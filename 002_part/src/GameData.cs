@@ -1,0 +1,37 @@
+/// <summary>
+/// The player's progress and money.
+/// </summary>
+public class GameData : GameDataBase<GameData>
+{
+	public int Highscore
+	{
+		get { return GetInt("Highscore"); }
+		set { SetInt("Highscore", value); }
+	}
+
+	public int GetHighscore()
+	{
+		return Highscore;
+	}
+
+	/// <summary>The game's level; a new player is at level 1.</summary>
+	public int Level
+	{
+		get { return GetInt("Level") + 1; }
+		set { SetInt("Level", value - 1); }
+	}
+
+	/// <summary>Gems, bought or earned.</summary>
+	public int PlayerHardCash
+	{
+		get { return GetInt("PlayerHardCash"); }
+		set { SetInt("PlayerHardCash", value); }
+	}
+
+	/// <summary>Skullies, collected on the slopes.</summary>
+	public int PlayerSoftCash
+	{
+		get { return GetInt("PlayerSoftCash"); }
+		set { SetInt("PlayerSoftCash", value); }
+	}
+}
