@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GUI3D;
 using UnityEngine;
 using Xunit;
 

@@ -1,3 +1,5 @@
+using GUI3D;
+
 /// <summary>
 /// The shop screen: the tab shown and the item picked out on it.
 /// </summary>
