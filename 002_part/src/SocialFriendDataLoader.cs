@@ -14,7 +14,7 @@ using GUI3D;
  * */
 public class SocialFriendDataLoader : MonoBehaviour
 {
-	public SocialTextureLoader requestDispatcher;
+	public LeaderboardGUI requestDispatcher;
 	
 	public GUI3DText username;
 	

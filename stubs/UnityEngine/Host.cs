@@ -29,6 +29,8 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		/// <summary>What Application.loadedLevelName answers; Application.LoadLevel sets it.</summary>
 		public static string LoadedLevel = "";
+		/// <summary>The Game Center player Social.localUser signs in as; null: signing in fails.</summary>
+		public static string GameCenterUser;
 
 		/// <summary>
 		/// Forgets every object and coroutine and resets time, input, PlayerPrefs and the
@@ -54,6 +56,8 @@ namespace UnityEngine
 			DeviceModel = "PC";
 			QuitRequested = false;
 			LoadedLevel = "";
+			GameCenterUser = null;
+			Social.Reset();
 		}
 
 		/// <summary>

@@ -82,6 +82,12 @@ namespace UnityEngine
 			get { return done ? body : new byte[0]; }
 		}
 
+		/// <summary>The downloaded image as a texture (its size from the PNG header).</summary>
+		public Texture2D texture
+		{
+			get { return Texture2D.FromImage(bytes); }
+		}
+
 		public Dictionary<string, string> responseHeaders
 		{
 			get { return done ? headers : new Dictionary<string, string>(); }

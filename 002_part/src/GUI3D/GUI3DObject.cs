@@ -24,7 +24,7 @@ public class GUI3DObject : MonoBehaviour
 
 	public Material ImageMaterial
 	{
-		get { return material; }
+		get { return GetComponent<Renderer>().sharedMaterial; }
 	}
 
 	public void RefreshMaterial(GUI3DSkinType skin)

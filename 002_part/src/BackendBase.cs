@@ -1,0 +1,7 @@
+/// <summary>
+/// A leaderboards and achievements backend.
+/// </summary>
+public abstract class BackendBase
+{
+	public abstract bool IsServiceAvailable();
+}
