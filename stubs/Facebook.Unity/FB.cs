@@ -77,7 +77,7 @@ namespace Facebook.Unity
 				{
 					var friends = new List<object>();
 					foreach (var friend in FacebookHost.Friends)
-						friends.Add(Fields(friend, field.Substring(field.IndexOf('(') + 1).TrimEnd(')')));
+						friends.Add(Fields(friend, field.Substring(field.IndexOf('(') + 1, field.Length - field.IndexOf('(') - 2)));
 					answer[name] = new Dictionary<string, object> { { "data", friends } };
 				}
 				else if (user.Value(name) != null)
