@@ -1,0 +1,4 @@
+/// <summary>
+/// Newer saved data has come from the data store.
+/// </summary>
+public delegate void OnNewDataArrivedFromDataStore();
