@@ -18,6 +18,9 @@ public class FriendsLeaderboardTests : IDisposable
 	private readonly HttpListener listener = new HttpListener();
 	private readonly string url;
 	private int running, mostRunning;
+	/// <summary>A prefix making this test's ids, and so its picture urls, its own: the picture cache outlives a test.</summary>
+	private readonly string p = (++runs) + "-";
+	private static int runs;
 
 	public FriendsLeaderboardTests()
 	{
@@ -27,18 +30,19 @@ public class FriendsLeaderboardTests : IDisposable
 		var probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		Host.Redirect("graph.facebook.com", "127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port);
 		probe.Stop();
 		listener.Prefixes.Add(url);
 		listener.Start();
 		new Thread(Serve).Start();
 
-		FacebookHost.User = new FacebookUser { Id = "1001", Name = "Ann Lee" };
+		FacebookHost.User = new FacebookUser { Id = p + "1001", Name = "Ann Lee" };
 		foreach (var name in new[] { "Bob Ray", "Cy Moe", "Dorothy Dee", "Eve Oak", "Fay Ash" })
-			FacebookHost.Friends.Add(new FacebookUser { Id = "200" + FacebookHost.Friends.Count, Name = name, Picture = url + name[0] + ".png" });
-		Server.SetScore("score", "2000", 900, 5);
-		Server.SetScore("score", "2001", 0, 1);
-		Server.SetScore("score", "2002", 700, 2);
-		Server.SetScore("score", "2003", 400, 3);
+			FacebookHost.Friends.Add(new FacebookUser { Id = p + "200" + FacebookHost.Friends.Count, Name = name });
+		Server.SetScore("score", p + "2000", 900, 5);
+		Server.SetScore("score", p + "2001", 0, 1);
+		Server.SetScore("score", p + "2002", 700, 2);
+		Server.SetScore("score", p + "2003", 400, 3);
 		Scene.Gui("Main", new[] { Scene.State("Main"), Scene.State("Leaderboard") }, Scene.Transition("GoLeaderboard", "Main", "Leaderboard"));
 		Scene.Popup("Processing");
 		SolnoLioSocial.Instance.LoginFacebook();
@@ -135,7 +139,7 @@ public class FriendsLeaderboardTests : IDisposable
 	[Fact]
 	public void FriendsAndThePlayerAreRankedByScoreWithTheirPicturesTwoDownloadsAtATime()
 	{
-		Server.SetScore("score", "1001", 300, 9);
+		Server.SetScore("score", p + "1001", 300, 9);
 		PlayerAccount.GameData.Level = 7;
 		Server.TimeLeftToReset = new TimeSpan(2, 5, 30, 0);
 		var gui = Leaderboard(3);
@@ -207,7 +211,7 @@ public class FriendsLeaderboardTests : IDisposable
 			l.maxUsernameLen = 4;
 		});
 
-		loader.LoadFriend("2002");
+		loader.LoadFriend(p + "2002");
 		Assert.True(Host.RunUntil(() => ShowsPicture(loader.friendImage), 0.05f, 2000));
 		Assert.Equal("Doro...", loader.username.Text);
 
@@ -225,11 +229,11 @@ public class FriendsLeaderboardTests : IDisposable
 
 		Host.Frame(19.5f);
 		friends.RequestFriends();
-		Assert.NotNull(friends.GetFriend("2000"));
+		Assert.NotNull(friends.GetFriend(p + "2000"));
 
 		Host.Frame(1f);
 		friends.RequestFriends();
-		Assert.Null(friends.GetFriend("2000"));
+		Assert.Null(friends.GetFriend(p + "2000"));
 		Assert.Equal(4, friends.GetFriends(false, false).Count);
 	}
 }

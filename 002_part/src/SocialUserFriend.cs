@@ -7,9 +7,9 @@ public class SocialUserFriend
 	public string Name;
 	public string Picture;
 
-	/// <summary>The picture's url; the friends query asks for it at 128 pixels.</summary>
+	/// <summary>The url of the friend's picture at 128 by 128 pixels, from the graph.</summary>
 	public string Picture128
 	{
-		get { return Picture; }
+		get { return "http://graph.facebook.com/" + Id + "/picture?width=128&height=128"; }
 	}
 }

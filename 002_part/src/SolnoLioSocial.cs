@@ -270,7 +270,7 @@ public class SolnoLioSocial : MonoBehaviour {
 			if (lastFriendsList != null && Time.time - lastTimeFriendListReq < 20.0f) {
 				OnRequestFBUserFriendsSucceededEvent (lastFriendsList);
 			} else {
-				string query = "/me?fields=id,first_name,friends.fields(first_name,id,picture.width(128).height(128))";
+				string query = "/me?fields=id,first_name,friends.fields(first_name,id)";
 				FB.API (query, 
 					HttpMethod.GET, GetListOfPlayer);
 
@@ -301,7 +301,6 @@ public class SolnoLioSocial : MonoBehaviour {
 
 			friend.Id = (string) res["id"];
 			friend.Name = (string) res["first_name"];
-			friend.Picture = (string) ((Dictionary<string, object>) ((Dictionary<string, object>) res["picture"])["data"])["url"];
 	
 			lastFriendsList[i] = friend;
 		}

@@ -14,6 +14,7 @@ namespace UnityEngine
 		private static readonly List<GameObject> objects = new List<GameObject>();
 		private static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		internal static readonly Dictionary<string, string> redirects = new Dictionary<string, string>();
 
 		/// <summary>What Application.platform answers.</summary>
 		public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
@@ -58,6 +59,16 @@ namespace UnityEngine
 			LoadedLevel = "";
 			GameCenterUser = null;
 			Social.Reset();
+			redirects.Clear();
+		}
+
+		/// <summary>
+		/// Like an entry in the device's hosts file: WWW requests to the host name go to the given
+		/// host and port instead (for example a listener on this machine).
+		/// </summary>
+		public static void Redirect(string hostName, string hostAndPort)
+		{
+			redirects[hostName] = hostAndPort;
 		}
 
 		/// <summary>

@@ -28,7 +28,11 @@ namespace UnityEngine
 		/// </summary>
 		public WWW(string url, byte[] postData, Hashtable headers)
 		{
-			var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+			var uri = new Uri(url);
+			string redirect;
+			if (Host.redirects.TryGetValue(uri.Host, out redirect))
+				uri = new Uri(uri.Scheme + "://" + redirect + uri.PathAndQuery);
+			var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, uri);
 			if (postData != null)
 				request.Content = new ByteArrayContent(postData);
 			if (headers != null)
