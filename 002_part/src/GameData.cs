@@ -34,4 +34,11 @@ public class GameData : GameDataBase<GameData>
 		get { return GetInt("PlayerSoftCash"); }
 		set { SetInt("PlayerSoftCash", value); }
 	}
+
+	/// <summary>The stars earned towards the next level.</summary>
+	public int XP
+	{
+		get { return GetInt("XP"); }
+		set { SetInt("XP", value); }
+	}
 }

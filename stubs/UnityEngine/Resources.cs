@@ -26,7 +26,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The path has no extension, as in the engine: a .png file loads as a Texture2D, a .txt,
-		/// .xml or .json file as a TextAsset. A missing asset gives null. Each asset is loaded
+		/// .xml or .json file as a TextAsset, a .prefab file as a placeholder GameObject. A missing
+		/// asset gives null. Each asset is loaded
 		/// once and the same object is returned after that.
 		/// </summary>
 		public static Object Load(string path)
@@ -52,6 +53,9 @@ namespace UnityEngine
 					case ".json":
 						asset = new TextAsset { text = File.ReadAllText(candidate), bytes = data };
 						break;
+					case ".prefab":
+						asset = LoadPrefab(File.ReadAllLines(candidate));
+						break;
 					default:
 						continue;
 				}
@@ -60,6 +64,38 @@ namespace UnityEngine
 				return asset;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// A placeholder prefab: one line per object, its path from the root ("Fred/Head") and then
+		/// its engine components by name; a renderer gets a placeholder material named after its
+		/// object. As a prefab asset, the tree stays out of the scene: only its copies take part.
+		/// </summary>
+		private static GameObject LoadPrefab(string[] lines)
+		{
+			var objects = new Dictionary<string, GameObject>();
+			GameObject root = null;
+			foreach (var line in lines)
+			{
+				var fields = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				if (fields.Length == 0 || fields[0].StartsWith("#"))
+					continue;
+				var split = fields[0].LastIndexOf('/');
+				var go = new GameObject(fields[0].Substring(split + 1));
+				Host.Unregister(go);
+				if (split < 0)
+					root = go;
+				else
+					go.transform.SetParent(objects[fields[0].Substring(0, split)].transform, false);
+				objects[fields[0]] = go;
+				for (var i = 1; i < fields.Length; i++)
+				{
+					var component = go.AddComponent(typeof(Object).Assembly.GetType("UnityEngine." + fields[i], true));
+					if (component is Renderer)
+						((Renderer)component).sharedMaterial = new Material(new Shader("Placeholder")) { name = go.name };
+				}
+			}
+			return root;
 		}
 
 		public static void UnloadAsset(Object assetToUnload)

@@ -82,6 +82,12 @@ namespace UnityEngine
 			return children[index];
 		}
 
+		/// <summary>The child of that name, or null.</summary>
+		public Transform Find(string name)
+		{
+			return children.Find(child => child.name == name);
+		}
+
 		/// <summary>
 		/// Walks a copy of the children, so a loop may reparent or destroy them.
 		/// </summary>

@@ -1,0 +1,9 @@
+namespace GUI3D
+{
+	public enum MissionShopType
+	{
+		Buy,
+		SpendCash,
+		MaxOutUpgrade
+	}
+}

@@ -1,0 +1,9 @@
+namespace DangerousSports
+{
+	public enum VehicleType
+	{
+		Snowball,
+		Snowmobile,
+		Jetpack
+	}
+}
