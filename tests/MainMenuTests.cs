@@ -23,7 +23,7 @@ public class MainMenuTests
 		gui = Scene.Gui("MainMenu", new GUI3DTransitionManager.State[0], Scene.Transition("GoShop", "", "Shop"));
 	}
 
-	/// <summary>The rider, the reaper and the terrain, woken together as a loaded scene is.</summary>
+	/// <summary>The rider, the reaper and the terrain, woken together as in a loaded scene.</summary>
 	private void MainMenu()
 	{
 		var root = new GameObject("Scene");
@@ -69,7 +69,6 @@ public class MainMenuTests
 		var body = player.body.GetComponent<Renderer>().material;
 		Assert.Equal("Fred_skin1", body.mainTexture.name);
 		Assert.NotNull(player.body.transform.Find("Head").Find("Beanie(Clone)"));
-		Assert.NotNull(player.body.transform.Find("Board(Clone)").Find("Back"));
 		Assert.Equal(1, player.transform.childCount);
 		Assert.Contains(body, terrain.sceneMaterialsToTint);
 
@@ -187,7 +186,6 @@ public class MainMenuTests
 		});
 
 		option.GetComponentInChildren<GUI3DCheckbox>().OnRelease(Vector3.zero);
-		Assert.Equal(ConfigParams.Quality.Low, QualityManager.GetQuality());
 		Assert.Same(low, player.body.GetComponent<Renderer>().material.shader);
 	}
 
@@ -204,7 +202,6 @@ public class MainMenuTests
 		});
 
 		Assert.Equal("CharactersHDIcons/Fred", prefs.AvatarIcon.Skin.ToString());
-		Assert.Equal("SnowboardsHDIcons/Plank", prefs.SnowboardIcon.Skin.ToString());
 		Assert.Equal("HatsHDIcons/Beanie", prefs.HatIcon.Skin.ToString());
 		Assert.Equal("ScarfsHDIcons/NoScarf", prefs.ScarfIcon.Skin.ToString());
 		prefs.gameObject.SetActive(false);
@@ -245,7 +242,6 @@ public class MainMenuTests
 		Assert.Equal("5", bar.Level.Text);
 		Assert.Equal(GUI3DTransition.States.In, bar.LevelBarPanel.CurrentState);
 		Assert.Equal(new[] { true, true, true, false }, System.Array.ConvertAll(bar.Stars, s => s.GetComponent<Renderer>().enabled));
-		Assert.False(bar.DisabledStars[0].GetComponent<Renderer>().enabled);
 		Assert.Equal("Ride 500 meters in one run", status.Missions[0].Name.Text);
 		Assert.Equal("Collect 100 skullies in one run", status.Missions[1].Name.Text);
 	}

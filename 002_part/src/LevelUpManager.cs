@@ -18,4 +18,16 @@ public class LevelUpManager : MonoBehaviorSingleton<LevelUpManager>
 	{
 		return level < 5 ? 3 : level < 10 ? 4 : 5;
 	}
+
+	/// <summary>Adds stars; each level's full count of them moves the player up a level.</summary>
+	public void AddXP(int xp)
+	{
+		var data = GameDataBase<GameData>.Instance;
+		data.XP += xp;
+		while (data.XP >= GetXPCountForLevel(data.Level))
+		{
+			data.XP -= GetXPCountForLevel(data.Level);
+			data.Level++;
+		}
+	}
 }

@@ -35,4 +35,19 @@ public class Mission
 	{
 		return Tag;
 	}
+
+	/// <summary>
+	/// Whether the run did what the mission asks; a run records its distance and its skullies.
+	/// </summary>
+	public virtual bool IsDone(Avatar avatar)
+	{
+		switch (Type)
+		{
+			case MissionType.ReachDistance:
+				return avatar.score.Score >= Count;
+			case MissionType.CollectSkullies:
+				return avatar.flags.collectedCoins >= Count;
+		}
+		return false;
+	}
 }

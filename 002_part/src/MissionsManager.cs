@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// The missions, read from Missions/Missions under Resources and given out in their order: each
-/// slot holds one active mission. The slots are saved in PlayerPrefs.
+/// slot holds one active mission until a run completes it. The slots are saved in PlayerPrefs.
 /// </summary>
 public class MissionsManager : MonoBehaviorSingleton<MissionsManager>
 {
@@ -21,6 +21,7 @@ public class MissionsManager : MonoBehaviorSingleton<MissionsManager>
 	public int SlotsCount = 3;
 
 	private List<Mission> missions;
+	private readonly List<Mission> completed = new List<Mission>();
 
 	protected override void Initialize()
 	{
@@ -38,5 +39,32 @@ public class MissionsManager : MonoBehaviorSingleton<MissionsManager>
 	{
 		var index = PlayerPrefs.GetInt("Missions.Slot." + slot, slot);
 		return index < missions.Count ? missions[index] : null;
+	}
+
+	/// <summary>The active missions that the last run completed.</summary>
+	public List<Mission> GetActiveMissionsCompleted()
+	{
+		return completed;
+	}
+
+	/// <summary>
+	/// At a run's end, each active mission it did is completed: it earns a star and gives its
+	/// slot to the next mission not given out yet.
+	/// </summary>
+	public void CheckMissions(Avatar avatar)
+	{
+		completed.Clear();
+		for (var slot = 0; slot < SlotsCount; slot++)
+		{
+			var mission = GetActiveMission(slot);
+			if (mission != null && mission.IsDone(avatar))
+			{
+				completed.Add(mission);
+				var next = PlayerPrefs.GetInt("Missions.Next", SlotsCount);
+				PlayerPrefs.SetInt("Missions.Slot." + slot, next);
+				PlayerPrefs.SetInt("Missions.Next", next + 1);
+			}
+		}
+		LevelUpManager.Instance.AddXP(completed.Count);
 	}
 }

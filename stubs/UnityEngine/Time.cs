@@ -1,18 +1,22 @@
-// Stand-in for UnityEngine.Time: the clocks that Host.Frame advances.
+// Stand-in for UnityEngine.Time: the clocks that Host.Frame advances. The game's clock (time,
+// deltaTime) runs at timeScale; the real one does not.
 namespace UnityEngine
 {
 	public static class Time
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
+		public static float timeScale = 1f;
 
 		internal static void Advance(float delta)
 		{
 			frameCount++;
-			deltaTime = delta;
-			time += delta;
+			deltaTime = delta * timeScale;
+			unscaledDeltaTime = delta;
+			time += deltaTime;
 			realtimeSinceStartup += delta;
 		}
 
@@ -20,8 +24,10 @@ namespace UnityEngine
 		{
 			time = 0f;
 			deltaTime = 0f;
+			unscaledDeltaTime = 0f;
 			realtimeSinceStartup = 0f;
 			frameCount = 0;
+			timeScale = 1f;
 		}
 	}
 }

@@ -1,0 +1,11 @@
+public enum FredMobRewardType
+{
+	BUCKS,
+	SKULLIES,
+	SHOP_ITEM,
+	SHIELD,
+	SAFETY_SPRING,
+	CLOVER,
+	SCARF,
+	EARLY_START
+}

@@ -1,0 +1,7 @@
+namespace GUI3D
+{
+	public enum SndIdInGame
+	{
+		SND_POP_IN
+	}
+}
