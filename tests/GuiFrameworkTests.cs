@@ -54,7 +54,6 @@ public class GuiFrameworkTests
 
 		MonoBehaviorSingleton<GUI3DManager>.Instance.ExecuteTransition("GoMenu", ok => log.Add("end " + ok));
 		MonoBehaviorSingleton<GUI3DManager>.Instance.ExecuteTransition("GoStart", true);
-		MonoBehaviorSingleton<GUI3DManager>.Instance.ExecuteTransition("GoMenu");
 		Assert.True(gui.ExecutingTransition);
 		Assert.Equal(GUI3DTransition.States.Outro, start.CurrentState);
 		Assert.Equal("Start", gui.CurrentState);
@@ -70,9 +69,10 @@ public class GuiFrameworkTests
 		Host.RunUntil(() => log.Count > 2, 0.1f, 3);
 		Assert.Equal("state Start", log[2]);
 
-		Host.Frame(0.2f);
+		gui.ExecuteTransition("GoMenu", false, ok => log.Add("cut " + ok));
+		gui.ExecuteTransition("GoStart");
 		gui.ExecuteTransition("Nowhere", false, ok => log.Add("nowhere " + ok));
-		Assert.Equal("nowhere False", log[3]);
+		Assert.Equal(new[] { "cut False", "state Start", "nowhere False" }, log.GetRange(3, 3));
 	}
 
 	[Fact]

@@ -41,4 +41,32 @@ public class GameData : GameDataBase<GameData>
 		get { return GetInt("XP"); }
 		set { SetInt("XP", value); }
 	}
+
+	/// <summary>The highest adrenaline bonus a run has reached.</summary>
+	public int BestAdrenalineBonus
+	{
+		get { return GetInt("BestAdrenalineBonus"); }
+		set { SetInt("BestAdrenalineBonus", value); }
+	}
+
+	/// <summary>1 when the reaper caught the rider at the end of the last run.</summary>
+	public int LastRunCaught
+	{
+		get { return GetInt("LastRunCaught"); }
+		set { SetInt("LastRunCaught", value); }
+	}
+
+	/// <summary>The sprints of the last run.</summary>
+	public int LastRunSprints
+	{
+		get { return GetInt("LastRunSprints"); }
+		set { SetInt("LastRunSprints", value); }
+	}
+
+	/// <summary>Bucks earned away from the game, not handed over yet.</summary>
+	public int PendingEarnings
+	{
+		get { return GetInt("PendingEarnings"); }
+		set { SetInt("PendingEarnings", value); }
+	}
 }

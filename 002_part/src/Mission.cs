@@ -15,6 +15,9 @@ public class Mission
 	public string Name { get; set; }
 	[XmlAttribute("tag")]
 	public string Tag { get; set; }
+	/// <summary>The vehicle the mission is ridden on, if any.</summary>
+	[XmlAttribute("vehicle")]
+	public string Vehicle { get; set; }
 
 	public string GetName()
 	{

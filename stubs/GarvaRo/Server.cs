@@ -42,6 +42,8 @@ namespace GarvaRo
 		/// <summary>Set by the host: every request fails while it is.</summary>
 		public static bool Down;
 		public static TimeSpan TimeLeftToReset;
+		/// <summary>Set by the host: the settings the game reads at startup, by name.</summary>
+		public static readonly Dictionary<string, string> StartupSettings = new Dictionary<string, string>();
 
 		public static void Reset()
 		{
@@ -52,6 +54,7 @@ namespace GarvaRo
 			achievements.Clear();
 			Down = false;
 			TimeLeftToReset = TimeSpan.Zero;
+			StartupSettings.Clear();
 		}
 
 		/// <summary>On the next frame: the work, which calls done, or done's failure.</summary>
@@ -147,6 +150,11 @@ namespace GarvaRo
 		public static void GetAchievements(string playerId, Action<bool, string, List<string>> done)
 		{
 			Reply(done, () => done(true, null, achievements.ContainsKey(playerId) ? new List<string>(achievements[playerId]) : new List<string>()));
+		}
+
+		public static void GetStartupSettings(Action<bool, string, Dictionary<string, string>> done)
+		{
+			Reply(done, () => done(true, null, new Dictionary<string, string>(StartupSettings)));
 		}
 
 		public static void GetTimeLeftToReset(Action<bool, string, TimeSpan> done)

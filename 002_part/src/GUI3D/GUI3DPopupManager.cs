@@ -50,30 +50,30 @@ public class GUI3DPopupManager : MonoBehaviour
 
 	public void ShowPopup(string popupName)
 	{
-		Show(popupName, null, null, null, null);
+		ShowPopup(popupName, null, null, null, null);
 	}
 
 	public void ShowPopup(string popupName, string text)
 	{
-		Show(popupName, text, null, null, null);
+		ShowPopup(popupName, text, null, null, null);
 	}
 
 	public void ShowPopup(string popupName, string text, string title)
 	{
-		Show(popupName, text, title, null, null);
+		ShowPopup(popupName, text, title, null, null);
 	}
 
 	public void ShowPopup(string popupName, string text, OnCloseCallback callback)
 	{
-		Show(popupName, text, null, callback, null);
+		ShowPopup(popupName, text, null, callback, null);
 	}
 
 	public void ShowPopup(string popupName, OnCloseCallback callback, params object[] parameters)
 	{
-		Show(popupName, null, null, callback, parameters);
+		ShowPopup(popupName, null, null, callback, parameters);
 	}
 
-	private void Show(string popupName, string text, string title, OnCloseCallback callback, object[] parameters)
+	public void ShowPopup(string popupName, string text, string title, OnCloseCallback callback, params object[] parameters)
 	{
 		var request = new Request();
 		request.Name = popupName;

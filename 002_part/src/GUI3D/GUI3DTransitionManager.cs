@@ -92,22 +92,23 @@ public class GUI3DTransitionManager : MonoBehaviour
 
 	/// <summary>
 	/// Runs the named transition from the current state. While another runs, a queued one waits
-	/// for it to end and any other is refused; an unknown one is refused too. onEnd hears whether
-	/// it ran.
+	/// for it (and those already waiting) to end; any other cuts it short and starts from where it
+	/// is. An unknown transition is refused. onEnd hears whether it ran to its end.
 	/// </summary>
 	public void ExecuteTransition(string transitionName, bool queue = false, Action<bool> onEnd = null)
 	{
 		var request = new Request();
 		request.Name = transitionName;
 		request.OnEnd = onEnd;
-		if (running != null)
+		if (running != null && queue)
 		{
-			if (queue)
-				queued.Enqueue(request);
-			else if (onEnd != null)
-				onEnd(false);
+			queued.Enqueue(request);
 			return;
 		}
+		var cut = running;
+		running = null;
+		if (cut != null && cut.OnEnd != null)
+			cut.OnEnd(false);
 		Run(request);
 	}
 
@@ -191,6 +192,8 @@ public class GUI3DTransitionManager : MonoBehaviour
 				CurrentState = transition.To;
 				if (OnChangeState != null)
 					OnChangeState(CurrentState);
+				if (running != request)
+					return;
 			}
 			request.Entering = PanelsOf(CurrentState);
 			foreach (var panel in request.Entering)

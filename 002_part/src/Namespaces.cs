@@ -1,8 +1,0 @@
-// Namespaces that scripts import before the types that live there are joined.
-namespace DangerousSports.GameButton
-{
-}
-
-namespace BravomexFB
-{
-}
