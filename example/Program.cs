@@ -7,6 +7,6 @@ internal static class Program
 		if (args.Length > 0 && args[0] == "api")
 			ApiExample.RunApiExample();
 		else
-			Console.WriteLine("usage: dotnet run --project example -- api   (runs the library example)");
+			LaunchExample.Run();
 	}
 }
