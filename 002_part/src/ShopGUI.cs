@@ -19,14 +19,6 @@ public class ShopGUI : MonoBehaviorSingletonGUI3D<ShopGUI>
 	/// <summary>The item picked out on the tab, -1 for none.</summary>
 	public int SelectedItemId = -1;
 
-	protected override void Initialize()
-	{
-	}
-
-	protected override void Destroy()
-	{
-	}
-
 	public void ShowTab(ShopTab tab, int itemId)
 	{
 		CurrentTab = tab;

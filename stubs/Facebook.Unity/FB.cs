@@ -31,6 +31,7 @@ namespace Facebook.Unity
 				onInitComplete();
 		}
 
+		/// <summary>Reports an app activation to Facebook's analytics, which this stand-in has none of.</summary>
 		public static void ActivateApp()
 		{
 		}
