@@ -15,8 +15,6 @@ public class GUI3DObject : MonoBehaviour
 	/// <summary>The part of the material's texture shown, as RefreshUV last set it.</summary>
 	public Rect UV = new Rect(0f, 0f, 1f, 1f);
 
-	private Material material;
-
 	public bool IsSkinned
 	{
 		get { return Skin != null && Skin != GUI3DSkinType.None; }
@@ -37,15 +35,12 @@ public class GUI3DObject : MonoBehaviour
 	/// </summary>
 	public void RefreshMaterial(GUI3DSkinType skin, bool force)
 	{
-		if (skin == Skin && material != null && !force)
+		if (skin == Skin && ImageMaterial != null && !force)
 			return;
 		Skin = skin;
 		var data = GUI3DGlobalParameters.Instance.GetSkin(skin);
-		if (data == null)
-		{
-			material = null;
-		}
-		else
+		Material material = null;
+		if (data != null)
 		{
 			if (ObjectSize == Vector2.zero)
 				ObjectSize = data.Size;
@@ -60,7 +55,7 @@ public class GUI3DObject : MonoBehaviour
 	public void RefreshUV()
 	{
 		var data = GUI3DGlobalParameters.Instance.GetSkin(Skin);
-		UV = data == null || material == null ? new Rect(0f, 0f, 1f, 1f) : data.GetUV(material.mainTexture);
+		UV = data == null || ImageMaterial == null ? new Rect(0f, 0f, 1f, 1f) : data.GetUV(ImageMaterial.mainTexture);
 	}
 
 	public void SetVisible(bool visible)

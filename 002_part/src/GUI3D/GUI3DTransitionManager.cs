@@ -58,12 +58,10 @@ public class GUI3DTransitionManager : MonoBehaviour
 	private void Awake()
 	{
 		CurrentState = StartState;
+		var shown = PanelsOf(StartState);
 		foreach (var state in States)
 			foreach (var panel in state.Panels)
-				if (state.Name != StartState && !PanelsOf(StartState).Contains(panel))
-					panel.SetActive(false);
-		foreach (var panel in PanelsOf(StartState))
-			panel.SetActive(true);
+				panel.SetActive(shown.Contains(panel));
 	}
 
 	private void Update()
