@@ -21,6 +21,11 @@ public class FriendsLeaderboardTests : IDisposable
 	/// <summary>A prefix making this test's ids, and so its picture urls, its own: the picture cache outlives a test.</summary>
 	private readonly string p = (++runs) + "-";
 	private static int runs;
+	/// <summary>The leaderboard state's panel, which the leaderboard is built under.</summary>
+	private static GameObject panel;
+	private static readonly Material face = new Material(new Shader("Face")) { mainTexture = new Texture2D(8, 8) };
+	private static readonly Material bar = new Material(new Shader("Bar"));
+	private static readonly Material font = new Material(new Shader("Font"));
 
 	public FriendsLeaderboardTests()
 	{
@@ -43,7 +48,8 @@ public class FriendsLeaderboardTests : IDisposable
 		Server.SetScore("score", p + "2001", 0, 1);
 		Server.SetScore("score", p + "2002", 700, 2);
 		Server.SetScore("score", p + "2003", 400, 3);
-		Scene.Gui("Main", new[] { Scene.State("Main"), Scene.State("Leaderboard") }, Scene.Transition("GoLeaderboard", "Main", "Leaderboard"));
+		panel = new GameObject("LeaderboardPanel");
+		Scene.Gui("Main", new[] { Scene.State("Main"), Scene.State("Leaderboard", panel) }, Scene.Transition("GoLeaderboard", "Main", "Leaderboard"));
 		Scene.Popup("Processing");
 		SolnoLioSocial.Instance.LoginFacebook();
 	}
@@ -53,7 +59,7 @@ public class FriendsLeaderboardTests : IDisposable
 		listener.Close();
 	}
 
-	/// <summary>Each picture is a 64x64 PNG header.</summary>
+	/// <summary>Each picture is a PNG header, 64 wide and 60 high plus the id's last digit.</summary>
 	private void Serve()
 	{
 		while (listener.IsListening)
@@ -68,7 +74,8 @@ public class FriendsLeaderboardTests : IDisposable
 				Thread.Sleep(100);
 				var png = new byte[24];
 				new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }.CopyTo(png, 0);
-				png[19] = png[23] = 64;
+				png[19] = 64;
+				png[23] = (byte)(60 + context.Request.Url.AbsolutePath.Split('/')[1].Last() - '0');
 				lock (listener)
 					running--;
 				try { context.Response.Close(png, false); }
@@ -77,11 +84,12 @@ public class FriendsLeaderboardTests : IDisposable
 		}
 	}
 
-	private static GUI3DObject Face(GameObject parent)
+	private static GUI3DObject Face(GameObject parent, Material face = null)
 	{
-		return Scene.Add<GUI3DObject>("Face", o => o.GetComponent<Renderer>().sharedMaterial = new Material(new Shader("Face")) { mainTexture = new Texture2D(8, 8) }, parent);
+		return Scene.Add<GUI3DObject>("Face", o => o.GetComponent<Renderer>().sharedMaterial = face ?? new Material(new Shader("Face")) { mainTexture = new Texture2D(8, 8) }, parent);
 	}
 
+	/// <summary>All rows share their face, bar and font materials, as rows of one prefab do.</summary>
 	private static LeaderboardPage Page(int rows)
 	{
 		var page = Scene.Add<LeaderboardPage>("Page");
@@ -90,10 +98,10 @@ public class FriendsLeaderboardTests : IDisposable
 			{
 				r.rank = Scene.Add<GUI3DText>("Rank", null, r.gameObject);
 				r.score = Scene.Add<GUI3DText>("Score", null, r.gameObject);
-				r.username = Scene.Add<GUI3DText>("Name", null, r.gameObject);
+				r.username = Scene.Add<GUI3DText>("Name", t => t.GetComponent<Renderer>().sharedMaterial = font, r.gameObject);
 				r.levelText = Scene.Add<GUI3DText>("Level", null, r.gameObject);
-				r.bar = Scene.Add<GUI3DObject>("Bar", null, r.gameObject);
-				r.friendImage = Face(r.gameObject);
+				r.bar = Scene.Add<GUI3DObject>("Bar", b => b.GetComponent<Renderer>().sharedMaterial = bar, r.gameObject);
+				r.friendImage = Face(r.gameObject, face);
 			}, page.gameObject).gameObject.SetActive(false);
 		return page;
 	}
@@ -111,7 +119,7 @@ public class FriendsLeaderboardTests : IDisposable
 			g.resetText = Scene.Add<GUI3DText>("Reset", t => t.gameObject.AddComponent<LeaderboardResetText>()).GetComponent<LeaderboardResetText>();
 			g.retryButton = Scene.Add<GUI3DButton>("Retry", b => b.gameObject.AddComponent<RetryGetScoresButton>());
 			g.inviteText = Scene.Add<GUI3DText>("Invite");
-		});
+		}, panel);
 	}
 
 	private static void OpenLeaderboard()
@@ -125,10 +133,26 @@ public class FriendsLeaderboardTests : IDisposable
 		Host.Frame(0.05f);
 	}
 
+	/// <summary>Each shown row, marked "me" when its name and bar are green, "?" when either is neither green nor white.</summary>
 	private static string[] Rows(LeaderboardPage page)
 	{
 		return page.Slots.Where(s => s.gameObject.activeSelf).Cast<LeaderboardScoreItem>()
-			.Select(r => r.rank.Text + " " + r.username.Text + " " + r.score.Text + " " + r.levelText.Text + (r.username.Color == Color.green ? " me" : "")).ToArray();
+			.Select(r => r.rank.Text + " " + r.username.Text + " " + r.score.Text + " " + r.levelText.Text + Mark(r)).ToArray();
+	}
+
+	private static string Mark(LeaderboardScoreItem row)
+	{
+		var name = row.username.GetComponent<Renderer>().sharedMaterial.color;
+		var bar = row.bar.GetComponent<Renderer>().sharedMaterial.color;
+		if (name == Color.green && bar == Color.green)
+			return " me";
+		return name == Color.white && bar == new Color(1, 1, 1, 0.5f) ? "" : " ?";
+	}
+
+	/// <summary>The heights of the pictures a page's rows show, which tell whose they are.</summary>
+	private static int[] Pictures(LeaderboardPage page)
+	{
+		return page.Slots.Where(s => s.gameObject.activeSelf).Select(s => ((LeaderboardScoreItem)s).friendImage.ImageMaterial.mainTexture.height).ToArray();
 	}
 
 	private static bool ShowsPicture(GUI3DObject image)
@@ -145,11 +169,14 @@ public class FriendsLeaderboardTests : IDisposable
 		var gui = Leaderboard(3);
 
 		OpenLeaderboard();
+		Assert.Equal(1, gui.pageSlider.CurrentPage);
+		Assert.Equal(new[] { "4 Ann Lee 300 7 me" }, Rows(gui.pageSlider.Pages[1]));
+
+		gui.pageSlider.CurrentPage = 0;
 		var page = gui.pageSlider.Pages[0];
 		Assert.True(Host.RunUntil(() => page.Slots.All(s => ShowsPicture(((LeaderboardScoreItem)s).friendImage)), 0.05f, 2000));
-
 		Assert.Equal(new[] { "1 Bob 900 5", "2 Dorothy 700 2", "3 Eve 400 3" }, Rows(page));
-		Assert.Equal(new[] { "4 Ann Lee 300 7 me" }, Rows(gui.pageSlider.Pages[1]));
+		Assert.Equal(new[] { 60, 62, 63 }, Pictures(page));
 		Assert.Equal(2, mostRunning);
 		Assert.Equal("Leaderboards reset in 2 days 5 hours", gui.resetText.GetComponent<GUI3DText>().Text);
 	}
@@ -206,6 +233,7 @@ public class FriendsLeaderboardTests : IDisposable
 		var loader = Scene.Add<SocialFriendDataLoader>("Friend", l =>
 		{
 			l.requestDispatcher = Leaderboard(2);
+			panel.SetActive(true);
 			l.username = Scene.Add<GUI3DText>("Name");
 			l.friendImage = Face(null);
 			l.maxUsernameLen = 4;

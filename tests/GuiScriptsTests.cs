@@ -103,6 +103,10 @@ public class GuiScriptsTests
 		GUI3DPopupManager.Instance.ShowPopup("Info", null, "Objects", "Hard_Cash_Icon", 0.5);
 		Assert.Equal("Hard_Cash_Icon", popup.Icon.Skin.Name);
 		Assert.Equal(new Vector2(128, 128), popup.Icon.ObjectSize);
+
+		GUI3DPopupManager.Instance.CloseCurrentPopup(GUI3DPopupManager.PopupResult.Ok);
+		GUI3DPopupManager.Instance.ShowPopup("Info", null, "Objects", "Hard_Cash_Icon");
+		Assert.Equal(new Vector2(128, 128), popup.Icon.ObjectSize);
 	}
 
 	[Fact]

@@ -296,10 +296,14 @@ public class RunEndTests
 		});
 		var popup = Scene.Add<GUI3DPopFrontTransition>("Popup", t => t.gameObject.AddComponent<PopFrontSound>());
 		Assert.True(menu.isPlaying);
+		Host.Frame(0.5f);
 
 		inGame.gameObject.SetActive(true);
-		popup.StartIntroTransition(true);
+		popup.gameObject.SetActive(false);
+		popup.gameObject.SetActive(true);
 		Assert.True(inGame.isPlaying);
+		Host.Frame(0.05f);
+		Assert.Equal(0.2f, popup.transform.localScale.x, 3);
 	}
 
 	[Fact]

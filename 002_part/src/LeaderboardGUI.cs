@@ -394,9 +394,9 @@ public class LeaderboardGUI : MonoBehaviorSingletonGUI3D<LeaderboardGUI>
                 }
             }
             pageSlider.Refresh();
+            UpdatePlayerPageIndex(playerData);
 
-            // Scrolls to the player's page only if playerPageIndex was set earlier through
-            // UpdatePlayerPageIndex.
+            // Scrolls to the player's page, found just above.
             SlideToPlayerPage(null);
 
             if (processingIcon)

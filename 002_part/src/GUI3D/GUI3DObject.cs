@@ -20,9 +20,10 @@ public class GUI3DObject : MonoBehaviour
 		get { return Skin != null && Skin != GUI3DSkinType.None; }
 	}
 
+	/// <summary>This object's own material, so what is written into it shows on this object alone.</summary>
 	public Material ImageMaterial
 	{
-		get { return GetComponent<Renderer>().sharedMaterial; }
+		get { return GetComponent<Renderer>().material; }
 	}
 
 	public void RefreshMaterial(GUI3DSkinType skin)
@@ -31,31 +32,33 @@ public class GUI3DObject : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the skin: without force, a skin already shown is left as it is.
+	/// Shows the skin, or keeps the renderer's material when the skin has no data: without force,
+	/// a skin already shown with its size is left as it is.
 	/// </summary>
 	public void RefreshMaterial(GUI3DSkinType skin, bool force)
 	{
-		if (skin == Skin && ImageMaterial != null && !force)
+		var renderer = GetComponent<Renderer>();
+		if (skin == Skin && renderer.sharedMaterial != null && ObjectSize != Vector2.zero && !force)
 			return;
 		Skin = skin;
 		var data = GUI3DGlobalParameters.Instance.GetSkin(skin);
-		Material material = null;
-		if (data != null)
+		var material = data != null ? data.Material : renderer.sharedMaterial;
+		if (data != null && ObjectSize == Vector2.zero)
+			ObjectSize = data.Size;
+		if (DuplicateMaterial && material != null)
 		{
-			if (ObjectSize == Vector2.zero)
-				ObjectSize = data.Size;
-			material = DuplicateMaterial ? new Material(data.Material) : data.Material;
-			if (DuplicateMaterial)
-				material.color = color;
+			material = new Material(material);
+			material.color = color;
 		}
-		GetComponent<Renderer>().sharedMaterial = material;
+		renderer.sharedMaterial = material;
 		RefreshUV();
 	}
 
 	public void RefreshUV()
 	{
 		var data = GUI3DGlobalParameters.Instance.GetSkin(Skin);
-		UV = data == null || ImageMaterial == null ? new Rect(0f, 0f, 1f, 1f) : data.GetUV(ImageMaterial.mainTexture);
+		var material = GetComponent<Renderer>().sharedMaterial;
+		UV = data == null || material == null ? new Rect(0f, 0f, 1f, 1f) : data.GetUV(material.mainTexture);
 	}
 
 	public void SetVisible(bool visible)

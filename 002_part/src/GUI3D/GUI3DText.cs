@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A GUI text; its colour tints the font material on its renderer.
+/// A GUI text; its colour tints its renderer's own copy of the font material.
 /// </summary>
 public class GUI3DText : GUI3DObject
 {
@@ -32,7 +32,7 @@ public class GUI3DText : GUI3DObject
 
 	public void RefreshText()
 	{
-		var font = GetComponent<Renderer>().sharedMaterial;
+		var font = GetComponent<Renderer>().material;
 		if (font != null)
 			font.color = Color;
 	}

@@ -49,7 +49,7 @@ public class GUI3DTransition : MonoBehaviour
 	private void OnEnable()
 	{
 		if (StartOnEnable)
-			StartIntroTransition();
+			StartIntroTransition(true);
 	}
 
 	private void Update()

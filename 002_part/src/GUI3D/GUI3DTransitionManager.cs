@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The GUI's screens as named states, each with its panels, and the named transitions between
 /// them, as the editor sets them. A transition plays the old state's panels out (and deactivates
-/// them), changes the state, then activates the new state's panels and waits for their intros.
+/// them), activates the new state's panels, announces the new state, then waits for their intros.
 /// </summary>
 public class GUI3DTransitionManager : MonoBehaviour
 {
@@ -186,17 +186,18 @@ public class GUI3DTransitionManager : MonoBehaviour
 			if (!string.IsNullOrEmpty(transition.Scene))
 				Loader.LoadLevel(transition.Scene);
 			if (transition.ChangeState)
-			{
 				CurrentState = transition.To;
-				if (OnChangeState != null)
-					OnChangeState(CurrentState);
+			request.Entering = PanelsOf(CurrentState);
+			foreach (var panel in request.Entering)
+				panel.SetActive(true);
+			if (transition.ChangeState && OnChangeState != null)
+			{
+				OnChangeState(CurrentState);
 				if (running != request)
 					return;
 			}
-			request.Entering = PanelsOf(CurrentState);
 			foreach (var panel in request.Entering)
 			{
-				panel.SetActive(true);
 				var intro = panel.GetComponent<GUI3DTransition>();
 				if (transition.Intro && intro != null && intro.isActiveAndEnabled)
 					intro.StartIntroTransition();
