@@ -14,12 +14,14 @@ public class LaunchFlowTests
 		Facebook.Unity.FacebookHost.Reset();
 	}
 
-	/// <summary>A fresh launch scene, run for a frame; the state the launch flow went to.</summary>
+	/// <summary>A fresh launch scene with the login screen, run for a frame; the state the launch flow went to.</summary>
 	private string Launch()
 	{
 		if (scene != null)
 			Object.Destroy(scene);
-		var gui = Scene.Gui("Launch", new GUI3DTransitionManager.State[0], Scene.Transition("GoLoginSocial", "Launch", "LoginSocial"), Scene.Transition("GoMainMenu", "Launch", "MainMenu"));
+		var login = Scene.Add<GUI3DButton>("Login", b => b.gameObject.AddComponent<LoginSocialButton>());
+		login.gameObject.SetActive(false);
+		var gui = Scene.Gui("Launch", new[] { Scene.State("LoginSocial", login.gameObject) }, Scene.Transition("GoLoginSocial", "Launch", "LoginSocial"), Scene.Transition("GoMainMenu", "Launch", "MainMenu"));
 		scene = gui.gameObject;
 		Scene.Popup("Processing");
 		Scene.Add<VideoAdManager>("Ads", null, scene);

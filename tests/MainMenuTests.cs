@@ -187,6 +187,7 @@ public class MainMenuTests
 
 		option.GetComponentInChildren<GUI3DCheckbox>().OnRelease(Vector3.zero);
 		Assert.Same(low, player.body.GetComponent<Renderer>().material.shader);
+		Object.Destroy(option.gameObject);
 	}
 
 	[Fact]

@@ -22,7 +22,7 @@ internal static class Scene
 
 	/// <summary>
 	/// The GUI's root: a GUI3DManager with its transition manager (in startState, with the given
-	/// states and transitions) and a popup manager.
+	/// states and transitions) and a popup manager. Panels with no parent become its children.
 	/// </summary>
 	public static GUI3DTransitionManager Gui(string startState, GUI3DTransitionManager.State[] states, params GUI3DTransitionManager.Transition[] transitions)
 	{
@@ -32,6 +32,10 @@ internal static class Scene
 		var manager = go.AddComponent<GUI3DTransitionManager>();
 		manager.StartState = startState;
 		manager.States = states;
+		foreach (var state in states)
+			foreach (var panel in state.Panels)
+				if (panel.transform.parent == null)
+					panel.transform.parent = go.transform;
 		manager.Transitions.AddRange(transitions);
 		go.AddComponent<GUI3DPopupManager>();
 		go.SetActive(true);

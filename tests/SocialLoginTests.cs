@@ -9,13 +9,18 @@ using Xunit;
 /// </summary>
 public class SocialLoginTests
 {
+	private readonly GUI3DButton button;
+
+	/// <summary>The login screen, with its login button, is the GUI's first state.</summary>
 	public SocialLoginTests()
 	{
 		Host.Reset();
 		FacebookHost.Reset();
 		Server.Reset();
 		Playnomics.UserInfoSent.Clear();
-		Scene.Gui("Login", new[] { Scene.State("Login"), Scene.State("MainMenu") }, Scene.Transition("GoMainMenu", "Login", "MainMenu"));
+		button = Scene.Add<GUI3DButton>("Login", b => b.gameObject.AddComponent<LoginSocialButton>());
+		button.gameObject.SetActive(false);
+		Scene.Gui("Login", new[] { Scene.State("Login", button.gameObject), Scene.State("MainMenu") }, Scene.Transition("GoMainMenu", "Login", "MainMenu"));
 		Scene.Popup("Processing");
 		Scene.Popup("Error");
 	}
@@ -28,10 +33,13 @@ public class SocialLoginTests
 	[Fact]
 	public void LoginButtonRecordsThePlayerSyncsTheHighscoreAndGoesToTheMainMenu()
 	{
+		button.OnRelease(Vector3.zero);
+		Assert.Equal("Error", GUI3DPopupManager.Instance.CurrentPopup.name);
+		GUI3DPopupManager.Instance.CloseCurrentPopup(GUI3DPopupManager.PopupResult.Ok);
+		Assert.Null(GUI3DPopupManager.Instance.CurrentPopup);
+
 		RegisterAnn();
 		Server.SetScore("score", "1001", 750, 4);
-		var button = Scene.Add<GUI3DButton>("Login", b => b.gameObject.AddComponent<LoginSocialButton>());
-
 		button.OnRelease(Vector3.zero);
 		Host.Frame(0.1f);
 

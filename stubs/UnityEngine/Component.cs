@@ -75,16 +75,14 @@ namespace UnityEngine
 
 		internal override void DestroyNow()
 		{
-			if (this is Transform)
+			if (this is Transform || destroyed)
 				return;
-			Remove(owner.activeInHierarchy);
+			Host.Release(this);
+			Remove();
 		}
 
-		internal void Remove(bool wasActive)
+		internal void Remove()
 		{
-			if (destroyed)
-				return;
-			Host.Release(this, wasActive);
 			owner.components.Remove(this);
 			destroyed = true;
 		}
@@ -95,6 +93,8 @@ namespace UnityEngine
 		private bool enabledFlag = true;
 		internal bool awoken;
 		internal bool started;
+		/// <summary>Set by OnEnable, cleared by OnDisable.</summary>
+		internal bool live;
 
 		/// <summary>
 		/// Enabling or disabling an active object's behaviour runs OnEnable or OnDisable.
@@ -107,8 +107,10 @@ namespace UnityEngine
 				if (value == enabledFlag)
 					return;
 				enabledFlag = value;
-				if (gameObject.activeInHierarchy && !destroyed)
-					Host.Send(this, value ? "OnEnable" : "OnDisable");
+				if (value)
+					Host.Enable(this);
+				else
+					Host.Disable(this);
 			}
 		}
 
@@ -121,6 +123,7 @@ namespace UnityEngine
 		{
 			awoken = false;
 			started = false;
+			live = false;
 		}
 	}
 

@@ -153,17 +153,20 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Destroys the children first, then runs OnDisable and OnDestroy on this object's
-		/// behaviours and detaches it from its parent.
+		/// Runs OnDisable on the behaviours of the whole tree while all its components are there,
+		/// destroys the children, then runs OnDestroy on this object's behaviours before they are
+		/// removed, and detaches it from its parent.
 		/// </summary>
 		internal override void DestroyNow()
 		{
+			Host.Deactivate(this);
 			foreach (Transform child in transform)
 				child.gameObject.DestroyNow();
-			var wasActive = activeInHierarchy;
-			foreach (var component in components.ToArray())
-				if (!(component is Transform))
-					component.Remove(wasActive);
+			var owned = components.FindAll(component => !(component is Transform));
+			foreach (var component in owned)
+				Host.Release(component);
+			foreach (var component in owned)
+				component.Remove();
 			ownTransform.parent = null;
 			ownTransform.destroyed = true;
 			base.DestroyNow();

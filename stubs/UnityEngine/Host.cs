@@ -213,8 +213,29 @@ namespace UnityEngine
 				behaviour.awoken = true;
 				Send(behaviour, "Awake");
 			}
-			if (behaviour.enabled && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
-				Send(behaviour, "OnEnable");
+			Enable(behaviour);
+		}
+
+		/// <summary>
+		/// OnEnable once each time a woken behaviour becomes enabled and active.
+		/// </summary>
+		internal static void Enable(Behaviour behaviour)
+		{
+			if (behaviour.live || !behaviour.awoken || !behaviour.isActiveAndEnabled)
+				return;
+			behaviour.live = true;
+			Send(behaviour, "OnEnable");
+		}
+
+		/// <summary>
+		/// OnDisable once when a behaviour that had OnEnable stops being enabled and active.
+		/// </summary>
+		internal static void Disable(Behaviour behaviour)
+		{
+			if (!behaviour.live)
+				return;
+			behaviour.live = false;
+			Send(behaviour, "OnDisable");
 		}
 
 		internal static void Activate(GameObject go)
@@ -232,10 +253,10 @@ namespace UnityEngine
 			foreach (var component in go.components.ToArray())
 			{
 				var behaviour = component as Behaviour;
-				if (behaviour != null && behaviour.enabled && behaviour.awoken)
+				if (behaviour != null && behaviour.live)
 				{
 					StopCoroutines(behaviour);
-					Send(behaviour, "OnDisable");
+					Disable(behaviour);
 				}
 			}
 			foreach (Transform child in go.transform)
@@ -244,17 +265,16 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A destroyed component: OnDisable when it was enabled on an active object, then
-		/// OnDestroy when it had woken, and its coroutines end.
+		/// A destroyed component: OnDisable when it had OnEnable, then OnDestroy when it had
+		/// woken, and its coroutines end.
 		/// </summary>
-		internal static void Release(Component component, bool wasActive)
+		internal static void Release(Component component)
 		{
 			var behaviour = component as Behaviour;
 			if (behaviour == null)
 				return;
 			StopCoroutines(behaviour);
-			if (wasActive && behaviour.enabled && behaviour.awoken)
-				Send(behaviour, "OnDisable");
+			Disable(behaviour);
 			if (behaviour.awoken)
 				Send(behaviour, "OnDestroy");
 		}
