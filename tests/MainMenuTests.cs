@@ -75,6 +75,14 @@ public class MainMenuTests
 		Host.Frame(0.1f);
 		Assert.NotEqual(0f, player.body.transform.localPosition.x);
 		Assert.NotEqual(0f, player.body.GetComponent<Animator>().GetFloat("trackRotation"));
+
+		var left = terrain.sceneMaterialsToTint;
+		var tinted = left.Count;
+		Object.Destroy(player.transform.parent.gameObject);
+		MainMenu();
+		Own(600);
+		Assert.Equal(tinted, left.Count);
+		Assert.NotNull(player.body.transform.Find("Scarf(Clone)"));
 	}
 
 	[Fact]

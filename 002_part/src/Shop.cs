@@ -100,6 +100,8 @@ public class Shop : MonoBehaviorSingletonCreate<Shop>
 		var current = GetEquipped(gear.Tag);
 		if (current == gear)
 			return;
+		equipListeners = Live(equipListeners);
+		unequipListeners = Live(unequipListeners);
 		if (current != null && unequipListeners != null)
 			unequipListeners(current, true);
 		PlayerPrefs.SetInt("Shop.Equipped." + gear.Tag, id);
@@ -114,6 +116,7 @@ public class Shop : MonoBehaviorSingletonCreate<Shop>
 		if (gear == null || GetEquipped(gear.Tag) != gear || gear.Tag == "Character" || gear.Tag == "Snowboard")
 			return;
 		PlayerPrefs.SetInt("Shop.Equipped." + gear.Tag, 0);
+		unequipListeners = Live(unequipListeners);
 		if (unequipListeners != null)
 			unequipListeners(gear, false);
 	}
@@ -167,6 +170,22 @@ public class Shop : MonoBehaviorSingletonCreate<Shop>
 	{
 		if (refreshListeners != null)
 			refreshListeners();
+	}
+
+	/// <summary>
+	/// The listeners less those whose object was destroyed: the shop outlives the scenes that
+	/// add them, and a scene that was left never removes its own.
+	/// </summary>
+	private static T Live<T>(T listeners) where T : Delegate
+	{
+		if (listeners != null)
+			foreach (var listener in listeners.GetInvocationList())
+			{
+				var target = listener.Target as UnityEngine.Object;
+				if ((object)target != null && !target)
+					listeners = (T)Delegate.Remove(listeners, listener);
+			}
+		return listeners;
 	}
 
 	public void AddEquipEventListener(Action<ItemInfo> listener)
