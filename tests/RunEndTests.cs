@@ -193,10 +193,12 @@ public class RunEndTests
 		Close(GUI3DPopupManager.PopupResult.Ok);
 
 		VideoAds.AdNetwork.RewardedReady = true;
+		Data.PlayerHardCash = 3;
 		Wait(3);
 		offer.FreeButton.OnClick(Vector3.zero);
 		Assert.Null(Popup);
 		Assert.Equal("Hud", gui.CurrentState);
+		Assert.Equal(3, Data.PlayerHardCash);
 	}
 
 	[Fact]

@@ -21,14 +21,14 @@ namespace GUI3D
 		}
 
 		/// <summary>
-		/// Revives the rider and goes on with the run. The revive costs its gems when the player
-		/// holds them; one paid by a rewarded video is free to a player without them.
+		/// Revives the rider and goes on with the run. A revive paid by a rewarded video is free;
+		/// any other costs its gems when the player holds them.
 		/// </summary>
 		public void Resurrect()
 		{
 			var data = GameDataBase<GameData>.Instance;
 			var cost = Avatar.inventory.GetResurrectCost();
-			if (data.PlayerHardCash >= cost)
+			if (!VideoAdManager.Rewarding && data.PlayerHardCash >= cost)
 				data.PlayerHardCash -= cost;
 			Avatar.inventory.resurrects++;
 			MonoBehaviorSingleton<GUI3DManager>.Instance.ExecuteTransition("GoHud");

@@ -6,6 +6,9 @@ using VideoAds;
 /// </summary>
 public class VideoAdManager : MonoBehaviorSingleton<VideoAdManager>
 {
+	/// <summary>True while the callback of a shown rewarded video runs: what it grants, the video paid for.</summary>
+	public static bool Rewarding { get; private set; }
+
 	public bool IsVideoAdAvailable()
 	{
 		return AdNetwork.IsReady(false);
@@ -23,6 +26,11 @@ public class VideoAdManager : MonoBehaviorSingleton<VideoAdManager>
 
 	public void ShowRewarded(Action<bool> onClose)
 	{
-		AdNetwork.Show(true, onClose);
+		AdNetwork.Show(true, shown =>
+		{
+			Rewarding = shown;
+			onClose(shown);
+			Rewarding = false;
+		});
 	}
 }
