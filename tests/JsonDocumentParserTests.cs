@@ -103,8 +103,12 @@ public class JsonDocumentParserTests
 	}
 
 	[Fact]
-	public void ParsedArraysWriteBackPrettyOrOnOneLine()
+	public void ParsedDocumentsWriteBackPrettyOrOnOneLine()
 	{
+		var json = "{\"player\": {\"name\": \"Ann\", \"id\": 4242}, \"empty\": {}, \"none\": []}";
+		Assert.Equal(json, Parse(json).ToString());
+		Assert.Equal(json, Parse(((JsonObjectNode) Parse(json)).ToString("pretty")).ToString());
+
 		var array = Parse("[{\"a\":1,\"b\":[1,2],\"s\":\"x\\\"y\"},3]");
 
 		Assert.Equal("[{\"a\": 1, \"b\": [1, 2], \"s\": \"x\\\"y\"}, 3]", array.ToString());

@@ -48,8 +48,28 @@ internal class JsonObjectNode : IJsonWritable, IPropertyBag
 		return (IPropertyBag) value;
 	}
 
+	public string ToString(string format)
+	{
+		var prettyPrint = JsonFormatOptions.IsIndented(format);
+		var writer = new JsonWriter(prettyPrint);
+		try
+		{
+			writer.WriteDictionary(this.members);
+			return writer.ToString();
+		}
+		finally
+		{
+			writer.Dispose();
+		}
+	}
+
 	void IJsonWritable.WriteJson(IJsonWriter writer)
 	{
 		writer.WriteDictionary(this.members);
+	}
+
+	public override string ToString()
+	{
+		return this.ToString(null);
 	}
 }
