@@ -50,17 +50,7 @@ internal class JsonObjectNode : IJsonWritable, IPropertyBag
 
 	public string ToString(string format)
 	{
-		var prettyPrint = JsonFormatOptions.IsIndented(format);
-		var writer = new JsonWriter(prettyPrint);
-		try
-		{
-			writer.WriteDictionary(this.members);
-			return writer.ToString();
-		}
-		finally
-		{
-			writer.Dispose();
-		}
+		return JsonWriter.Format(this, format);
 	}
 
 	void IJsonWritable.WriteJson(IJsonWriter writer)

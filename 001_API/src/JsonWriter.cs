@@ -581,6 +581,24 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 	}
 	#endregion
 
+	/// <summary>
+	/// A node as JSON text, indented when the format asks for it ("pretty"), else on one line.
+	/// </summary>
+	public static string Format(IJsonWritable node, string format)
+	{
+		var prettyPrint = JsonFormatOptions.IsIndented(format);
+		var writer = new JsonWriter(prettyPrint);
+		try
+		{
+			node.WriteJson(writer);
+			return writer.ToString();
+		}
+		finally
+		{
+			writer.Dispose();
+		}
+	}
+
 	
 }
 
@@ -730,17 +748,7 @@ internal class JsonArrayNode : IJsonWritable, IPropertyBag
 
 	public string ToString(string format)
 	{
-		var prettyPrint = JsonFormatOptions.IsIndented(format);
-		var writer = new JsonWriter(prettyPrint);
-		try
-		{
-			writer.WriteCollection(this.items);
-			return writer.ToString();
-		}
-		finally
-		{
-			writer.Dispose();
-		}
+		return JsonWriter.Format(this, format);
 	}
 
 	void IJsonWritable.WriteJson(IJsonWriter writer)
