@@ -84,9 +84,9 @@ public class FriendsLeaderboardTests : IDisposable
 		}
 	}
 
-	private static GUI3DObject Face(GameObject parent, Material face = null)
+	private static GUI3DObject Face(GameObject parent)
 	{
-		return Scene.Add<GUI3DObject>("Face", o => o.GetComponent<Renderer>().sharedMaterial = face ?? new Material(new Shader("Face")) { mainTexture = new Texture2D(8, 8) }, parent);
+		return Scene.Add<GUI3DObject>("Face", o => o.GetComponent<Renderer>().sharedMaterial = face, parent);
 	}
 
 	/// <summary>All rows share their face, bar and font materials, as rows of one prefab do.</summary>
@@ -101,7 +101,7 @@ public class FriendsLeaderboardTests : IDisposable
 				r.username = Scene.Add<GUI3DText>("Name", t => t.GetComponent<Renderer>().sharedMaterial = font, r.gameObject);
 				r.levelText = Scene.Add<GUI3DText>("Level", null, r.gameObject);
 				r.bar = Scene.Add<GUI3DObject>("Bar", b => b.GetComponent<Renderer>().sharedMaterial = bar, r.gameObject);
-				r.friendImage = Face(r.gameObject, face);
+				r.friendImage = Face(r.gameObject);
 			}, page.gameObject).gameObject.SetActive(false);
 		return page;
 	}
