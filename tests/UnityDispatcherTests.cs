@@ -56,6 +56,19 @@ public class UnityDispatcherTests
 	}
 
 	[Fact]
+	public void ACallThatThrowsRunsOnceAndTheCallsAfterItRunNextFrame()
+	{
+		this.dispatcher.Post(() => { this.log.Add("throws"); throw new InvalidOperationException(); });
+		this.dispatcher.Post(() => this.log.Add("after"));
+
+		Assert.Throws<InvalidOperationException>(() => Host.Frame(0.1f));
+		this.dispatcher.Post(() => this.log.Add("next"));
+		Host.Frame(0.1f);
+
+		Assert.Equal(new[] { "throws", "after", "next" }, this.log);
+	}
+
+	[Fact]
 	public void QueuedWorkRunsOnThePoolAndItsErrorsAreDropped()
 	{
 		var done = new CountdownEvent(3);

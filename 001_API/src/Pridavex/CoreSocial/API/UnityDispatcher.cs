@@ -154,7 +154,7 @@ namespace Pridavex.CoreSocial.API
 		{
 			// This unlocked count check only skips idle frames. A post that races with it is
 			// picked up on the next frame.
-			if(pending.Count == 0)
+			if(pending.Count == 0 && running.Count == 0)
 				return;
 
 			lock(pending)
@@ -164,9 +164,14 @@ namespace Pridavex.CoreSocial.API
 				running.AddRange(pending);
 				pending.Clear();
 			}
-			foreach (var action in running)
+			// Each call leaves the list before it runs, so one that throws ends this frame's
+			// run and the calls after it run on the next frame, none of them twice.
+			while (running.Count > 0)
+			{
+				var action = running[0];
+				running.RemoveAt(0);
 				action.Run();
-			running.Clear();
+			}
 		}
 	}
 }
