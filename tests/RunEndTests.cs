@@ -277,6 +277,7 @@ public class RunEndTests
 
 		reward.ShowReward(new RewardsManager.Reward { Type = RewardsManager.RewardType.ShopItem, ItemId = 200, Count = 1 });
 		Assert.Equal("ShopIcons/Shield", reward.ItemIcon.Skin.ToString());
+		Assert.Equal(0, reward.ModelContainer.transform.childCount);
 		Assert.True(reward.ItemIcon.GetComponent<Renderer>().enabled);
 
 		reward.ShowMobReward(Kind.SCARF, "601", 1);

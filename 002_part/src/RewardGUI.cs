@@ -26,12 +26,15 @@ public class RewardGUI : MonoBehaviour
 	private static Dictionary<string, int> fq;
 
 	/// <summary>
-	/// The gear preview is instantiated by this component and owned by it. Destroying it here stops
-	/// an old model from showing the next time the panel opens.
+	/// The gear preview is instantiated by this component and owned by it. Destroying it here, and
+	/// before each reward is shown, stops an old model from showing beside the next reward. Its
+	/// renderers' material copies go with it.
 	/// </summary>
 	public void OnDisable()
 	{
 		if(model) {
+			foreach(Renderer renderer in model.GetComponentsInChildren<Renderer>())
+				Destroy(renderer.sharedMaterial);
 			Destroy(model);
 			model = null;
 		}
@@ -116,6 +119,7 @@ public class RewardGUI : MonoBehaviour
         CloverMesh.SetActive(false);
 		ScarfMesh.SetActive(false);
 	    ItemIcon.SetVisible(false);
+		OnDisable();
 		
         switch(rewardType)
         {
@@ -261,6 +265,8 @@ public class RewardGUI : MonoBehaviour
 						// For a Scarf reward, rewardItemId must name a GearInfo in the shop,
 						// because the cast and scarf.Name depend on it. The scarf mesh is
 						// reskinned in place, so it keeps that look until the next scarf reward.
+						// Renderer.material copies each renderer's material once and then reuses
+						// that copy.
 						int scarfId = System.Convert.ToInt32(rewardItemId);
 						
 						ItemInfo scarf = MonoBehaviorSingletonCreate<Shop>.Instance.GetItem(scarfId);
@@ -272,8 +278,7 @@ public class RewardGUI : MonoBehaviour
 						
 						Renderer[] renderers = ScarfMesh.GetComponentsInChildren<Renderer>();
 						foreach(Renderer renderer in renderers) {        
-			                renderer.sharedMaterial = new Material(renderer.sharedMaterial);
-			                renderer.sharedMaterial.SetColor("_TintColor", Color.white);
+			                renderer.material.SetColor("_TintColor", Color.white);
 			            }						                                                
 						RewardDescription.Text = scarf.Name;
                     }
