@@ -92,6 +92,40 @@ public class AchievementsTests
 	}
 
 	[Fact]
+	public void AnOfflineUnlockIsRestoredAfterARestartAndSentOnTheNextLoad()
+	{
+		Host.InternetReachability = NetworkReachability.NotReachable;
+		achievements.UnlockAchievement("pro", null);
+		Host.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Object.Destroy(achievements.gameObject);
+		var restarted = Scene.Add<SolnoLioAchievements>("Achievements", a => a.achievementsIds = new[] { "first_run", "pro" });
+
+		restarted.LoadPendingsFromLocal();
+		Assert.True(restarted.HasAchievement("pro"));
+		restarted.LoadAchievements(null);
+		for (var i = 0; i < 8; i++)
+			Host.Frame(0.5f);
+
+		Assert.Equal(new[] { "pro" }, Unlocked());
+	}
+
+	[Fact]
+	public void AnUnlockNotYetSentOutlivesALoadOfTheServersOlderState()
+	{
+		Host.Platform = RuntimePlatform.IPhonePlayer;
+		SolnoLioLeaderboardsAndAchievementsBackEnd.Init();
+		Host.GameCenterUser = "G:7";
+		Social.localUser.Authenticate(ok => { });
+		Social.ReportProgress("pro", 50.0, ok => { });
+
+		achievements.UnlockAchievement("pro", null);
+		achievements.LoadAchievements(null);
+		Host.Frame(0.5f);
+
+		Assert.True(achievements.GetAchievementById("pro").submitted);
+	}
+
+	[Fact]
 	public void TheBackendIsGameCenterOnlyOnAnIPhoneThatAsksForIt()
 	{
 		Assert.IsType<BackendGarvaRo>(SolnoLioLeaderboardsAndAchievementsBackEnd.GetBackendBase());

@@ -55,9 +55,9 @@ public class SolnoLioAchievements : MonoBehaviour {
 				if (accumTime > CHECK_EVERY_SECS)
 				{
 					accumTime = 0;
-					checkAchQueue = false;
 					if (SolnoLioLeaderboardsAndAchievementsBackEnd.GetBackendBase().IsServiceAvailable())
 					{
+						checkAchQueue = false;
 						Debug.Log("[SolnoLio] Will check for pending achievements to send to the backend...");
 						foreach(KeyValuePair<string, GameAchievement> pair in achList)
 						{
@@ -100,10 +100,11 @@ public class SolnoLioAchievements : MonoBehaviour {
 			GameAchievement ach = GetAchievementByIdx(i);
 			if (ach != null)
 			{
-				// The key is built from GamePlayer.PlayerName, not from the playerName argument.
-				string key = string.Format("user:{0}:ach:{1}", GamePlayer.PlayerName, ach.identifier);
+				string key = string.Format("user:{0}:ach:{1}", playerName, ach.identifier);
 				// A missing key reads as 0, so it counts as not submitted.
 				ach.submitted = (PlayerPrefs.GetInt(key, 0) == 1) ? true : false;
+				// A saved key marks an unlock made offline and not yet sent, so it is completed.
+				ach.completed |= PlayerPrefs.HasKey(key);
 			}
 		}
 	}
@@ -264,9 +265,8 @@ public class SolnoLioAchievements : MonoBehaviour {
 				for(int i=0; i<gameAchs.Count; i++)
 				{
 					GameAchievement sa = gameAchs[i]; //server achievement
-					// The indexer throws if the server returns an identifier missing from
-					// achievementsIds.
-					GameAchievement la = achList[gameAchs[i].identifier]; //local achievement
+					// An identifier missing from achievementsIds gives null and is skipped.
+					GameAchievement la = GetAchievementById(gameAchs[i].identifier); //local achievement
 					
 					if (sa != null && la != null)
 					{
@@ -277,9 +277,9 @@ public class SolnoLioAchievements : MonoBehaviour {
 						}
 						
 						la.isHidden = sa.isHidden;
-						// The server state overwrites the local one, so a completed but unsent
-						// local unlock becomes incomplete here if the server has not recorded it.
-						la.completed = sa.completed;
+						// The server state overwrites the local one, except that a completed but
+						// unsent local unlock stays completed, so the scan below sends it.
+						la.completed = sa.completed || la.completed && !la.submitted;
 						la.lastReportedDate = sa.lastReportedDate;
 						la.percentComplete = sa.percentComplete;
 					}
