@@ -21,7 +21,7 @@ public class LaunchFlowTests
 			Object.Destroy(scene);
 		var login = Scene.Add<GUI3DButton>("Login", b => b.gameObject.AddComponent<LoginSocialButton>());
 		login.gameObject.SetActive(false);
-		var gui = Scene.Gui("Launch", new[] { Scene.State("LoginSocial", login.gameObject) }, Scene.Transition("GoLoginSocial", "Launch", "LoginSocial"), Scene.Transition("GoMainMenu", "Launch", "MainMenu"));
+		var gui = Scene.Gui("Launch", new[] { Scene.State("LoginSocial", login.gameObject) }, Scene.Transition("GoLoginSocial", "Launch", "LoginSocial"), Scene.Transition("GoMainMenu", "Launch", "MainMenu"), Scene.Transition("GoMainMenu", "LoginSocial", "MainMenu"));
 		scene = gui.gameObject;
 		Scene.Popup("Processing");
 		Scene.Add<VideoAdManager>("Ads", null, scene);
@@ -51,6 +51,8 @@ public class LaunchFlowTests
 		TJPlacement.SetContentAvailable("app_launch_2", true);
 		PlayerPrefs.DeleteAll();
 		Assert.Equal("LoginSocial", Launch());
+		TapjoyPlacementsManager.PlacementLoadAndShow("app_launch_2", true);
+		Assert.Equal("LoginSocial", MonoBehaviorSingleton<GUI3DManager>.Instance.TransitionManager.CurrentState);
 		TJPlacement.SetContentAvailable("app_launch_2", false);
 		Assert.Equal("Launch", Launch());
 		Host.RunUntil(() => MonoBehaviorSingleton<GUI3DManager>.Instance.TransitionManager.CurrentState != "Launch", 0.5f, 11);

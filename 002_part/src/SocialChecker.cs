@@ -90,6 +90,8 @@ public class SocialChecker : MonoBehaviour
     void OnCloseInterstitial()
     {
 		Debug.Log("OnCloseInterstitial");
+        // Removes itself so later placement closes do not run SocialCheck again.
+        TapjoyPlacementsManager.callbackOnDeactiveProcessing -= OnCloseInterstitial;
         SocialCheck();
     }
 
