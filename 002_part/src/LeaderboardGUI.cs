@@ -232,6 +232,8 @@ public class LeaderboardGUI : MonoBehaviorSingletonGUI3D<LeaderboardGUI>
         if(MonoBehaviorSingletonCreate<SocialFriendsManager>.IsAvailable())
             //If the instance has been destroyed we don't need to remove the delegate
             MonoBehaviorSingletonCreate<SocialFriendsManager>.Instance.OnFacebookFriendsLoaded -= LoadFacebookFriendsData;
+        if(MonoBehaviorSingleton<GUI3DManager>.IsAvailable())
+            MonoBehaviorSingleton<GUI3DManager>.Instance.TransitionManager.OnChangeState -= OnLeaderboardGUILoad;
     }
 
     public void UpdatePlayerPageIndex(LeaderboardScoreData data)

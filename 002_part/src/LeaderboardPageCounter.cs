@@ -32,6 +32,14 @@ public class LeaderboardPageCounter : MonoBehaviour
 	{
 		Refresh();
 	}
+
+	private void OnDestroy()
+	{
+		if (PageSlider != null)
+		{
+			PageSlider.RefreshEvent -= OnRefresh;
+		}
+	}
 	
 	private void OnEnable()
 	{

@@ -99,6 +99,7 @@ public class MobResultScreen : MonoBehaviour
     void OnMobQualifiedClose(GUI3DPopupManager.PopupResult popupResult)
     {
         waitingPopup = false;
+        ignoreGoNext = true;
         MonoBehaviorSingleton<GUI3DManager>.Instance.ExecuteTransition("LoadMainMenu");
     }
 }

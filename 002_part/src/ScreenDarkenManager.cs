@@ -15,9 +15,14 @@ public class ScreenDarkenManager : MonoBehaviour
         }
 
         if(transMgr != null) {
-            // Subscribed on each enable and never removed, so repeated enables add duplicate
-            // handlers.
             transMgr.OnChangeState += OnChangeState;
+        }
+    }
+
+    void OnDisable()
+    {
+        if(transMgr != null) {
+            transMgr.OnChangeState -= OnChangeState;
         }
     }
 

@@ -92,6 +92,9 @@ public class SolnoLioDataStore : MonoBehaviour {
 	
 	private static void RefreshUsername()
 	{
+		// The editor keeps the test player name that Awake took from SolnoLioConfig.
+		if (Application.isEditor)
+			return;
 		username = AndroidMarketAccount.GetUserName();
 		if (string.IsNullOrEmpty(username))
 		{
@@ -131,10 +134,7 @@ public class SolnoLioDataStore : MonoBehaviour {
 			return;
 		}
 		
-		// IsAvailable is checked here and again inside, so the "Cloud is not available" branch
-		// below is never reached.
-		if(Application.internetReachability != NetworkReachability.NotReachable
-			&& dataStore.IsAvailable())
+		if(Application.internetReachability != NetworkReachability.NotReachable)
 		{
 			if (dataStore.IsAvailable())
 			{

@@ -59,8 +59,7 @@ public class ValueCounterGUI : MonoBehaviour {
             text = GetComponent<GUI3DText>();
         }
         
-        // This text uses the count from before counter is set to fromVal.
-        text.Text = StringUtil.FormatNumbers((int)counter);
+        text.Text = StringUtil.FormatNumbers((int)fromVal);
         counter = fromVal;
     }
 
