@@ -182,8 +182,7 @@ public class RewardGUI : MonoBehaviour
 										renderer.gameObject.layer = model.layer;
 	                                    // Each renderer gets its own material copy, so the white
 	                                    // tint does not change the shared material asset.
-	                                    renderer.sharedMaterial = new Material(renderer.sharedMaterial);
-	                                    renderer.sharedMaterial.SetColor("_TintColor", Color.white);
+	                                    renderer.material.SetColor("_TintColor", Color.white);
 									}
 								}
 								
@@ -265,8 +264,6 @@ public class RewardGUI : MonoBehaviour
 						// For a Scarf reward, rewardItemId must name a GearInfo in the shop,
 						// because the cast and scarf.Name depend on it. The scarf mesh is
 						// reskinned in place, so it keeps that look until the next scarf reward.
-						// Renderer.material copies each renderer's material once and then reuses
-						// that copy.
 						int scarfId = System.Convert.ToInt32(rewardItemId);
 						
 						ItemInfo scarf = MonoBehaviorSingletonCreate<Shop>.Instance.GetItem(scarfId);
@@ -278,6 +275,7 @@ public class RewardGUI : MonoBehaviour
 						
 						Renderer[] renderers = ScarfMesh.GetComponentsInChildren<Renderer>();
 						foreach(Renderer renderer in renderers) {        
+			                // Renderer.material copies the material once and then reuses that copy.
 			                renderer.material.SetColor("_TintColor", Color.white);
 			            }						                                                
 						RewardDescription.Text = scarf.Name;
