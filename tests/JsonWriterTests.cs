@@ -113,7 +113,7 @@ public class JsonWriterTests
 		Assert.Equal("{\n    \"a\": 1,\n    \"b\": [\n        1,\n        2\n    ],\n    \"e\": []\n}", Write(true, write).Replace("\r\n", "\n"));
 		Assert.Equal("{\"a\":1,\"b\":[1,2],\"e\":[]}", Write(false, w =>
 		{
-			w.Compact2(true);
+			w.Compact(true);
 			write(w);
 		}));
 	}

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
-[DefaultMember("Item")]
 internal class JsonObjectNode : IJsonWritable, IPropertyBag
 {
 	private readonly Dictionary<string, object> members;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 
 internal interface IJsonWritable
 {
@@ -23,7 +22,7 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 
 	public JsonWriter(bool prettyPrint)
 	{
-		PrettyPrint2(prettyPrint);
+		PrettyPrint(prettyPrint);
 		this.writer = new StringWriter(CultureInfo.InvariantCulture);
 		this.scopes = new Stack<JsonScope>();
 		this.depth = 1;
@@ -38,22 +37,22 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 		return this.writer.ToString();
 	}
 
-	public bool PrettyPrint2()
+	public bool PrettyPrint()
 	{
 		return this.prettyPrint;
 	}
 
-	public void PrettyPrint2(bool value)
+	public void PrettyPrint(bool value)
 	{
 		this.prettyPrint = value;
 	}
 
-	public bool Compact2()
+	public bool Compact()
 	{
 		return this.compact;
 	}
 
-	public void Compact2(bool value)
+	public void Compact(bool value)
 	{
 		this.compact = value;
 	}
@@ -141,7 +140,7 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 		// spaces of indent. A nested object's members get 8 spaces.
 		this.scopes.Push(new JsonScope(NodeKind.Object, this.depth++));
 		if (parent != null)
-			parent.WriteSeparator(writer, parent.ScopeType() != NodeKind.MemberValue && this.PrettyPrint2(), this.Compact2());
+			parent.WriteSeparator(writer, parent.ScopeType() != NodeKind.MemberValue && this.PrettyPrint(), this.Compact());
 
 		writer.Write('{');
 	}
@@ -155,7 +154,7 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 			this.scopes.Pop();
 
 		if (scope != null)
-			scope.WriteClosingIndent(writer, this.PrettyPrint2());
+			scope.WriteClosingIndent(writer, this.PrettyPrint());
 		--this.depth;
 		writer.Write('}');
 	}
@@ -173,7 +172,7 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 		var parent = this.PeekParentScope(NodeKind.Object);
 		this.scopes.Push(new JsonScope(NodeKind.Array, this.depth++));
 		if (parent != null)
-			parent.WriteSeparator(writer, parent.ScopeType() != NodeKind.MemberValue && this.PrettyPrint2(), this.Compact2());
+			parent.WriteSeparator(writer, parent.ScopeType() != NodeKind.MemberValue && this.PrettyPrint(), this.Compact());
 
 		writer.Write('[');
 	}
@@ -185,7 +184,7 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 			this.scopes.Pop();
 
 		if (scope != null)
-			scope.WriteClosingIndent(writer, this.PrettyPrint2());
+			scope.WriteClosingIndent(writer, this.PrettyPrint());
 		--this.depth;
 		writer.Write(']');
 	}
@@ -198,12 +197,12 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 	{
 		var scope = PeekScope(NodeKind.Object);
 		if (scope != null)
-			scope.WriteSeparator(writer, this.PrettyPrint2(), this.Compact2());
+			scope.WriteSeparator(writer, this.PrettyPrint(), this.Compact());
 
 		writer.Write('"');
 		JsonStringEncoder.WriteEscaped(writer, name);
 		writer.Write('"');
-		if (this.Compact2())
+		if (this.Compact())
 		{
 			writer.Write(':');
 		}
@@ -239,12 +238,12 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 	public void WriteName(string name)
 	{
 		var scope = this.PeekScope(NodeKind.Object);
-		scope.WriteSeparator(writer, this.PrettyPrint2(), this.Compact2());
+		scope.WriteSeparator(writer, this.PrettyPrint(), this.Compact());
 		this.scopes.Push(new JsonScope(NodeKind.MemberValue, this.depth));
 		writer.Write('"');
 		JsonStringEncoder.WriteEscaped(writer, name);
 		writer.Write('"');
-		if (this.Compact2())
+		if (this.Compact())
 		{
 			writer.Write(':');
 		}
@@ -271,7 +270,7 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 		}
 
 		var scope = this.PeekScope(NodeKind.Array, NodeKind.MemberValue);
-		scope.WriteSeparator(this.writer, scope.ScopeType() != NodeKind.MemberValue && this.PrettyPrint2(), this.Compact2());
+		scope.WriteSeparator(this.writer, scope.ScopeType() != NodeKind.MemberValue && this.PrettyPrint(), this.Compact());
 		if (scope.ScopeType() == NodeKind.MemberValue)
 			this.scopes.Pop();
 
@@ -362,9 +361,8 @@ internal sealed class JsonWriter : IDataWriter, IValueWriter, IObjectWriter, IJs
 				return utc.ToString("u", CultureInfo.InvariantCulture);
 			case DateFormat.JavaScript:
 
-				// 10000 ticks make one millisecond. One second after the epoch gives "new
-				// Date(1000)".
-				milliseconds = (utc.Ticks - JsonDateConstants.UnixEpochTicks) / 10000;
+				// One second after the epoch gives "new Date(1000)".
+				milliseconds = (utc.Ticks - JsonDateConstants.UnixEpochTicks) / TimeSpan.TicksPerMillisecond;
 				// Times before the epoch are written as date components rather than a negative
 				// count. An exact UTC midnight omits the time fields.
 				if (milliseconds < 0)
@@ -707,7 +705,6 @@ internal sealed class JsonScope
 	}
 }
 
-[DefaultMember("Item")]
 internal class JsonArrayNode : IJsonWritable, IPropertyBag
 {
 	private readonly IList<IPropertyBag> items;
@@ -762,14 +759,11 @@ internal class JsonArrayNode : IJsonWritable, IPropertyBag
 	}
 }
 
-[DefaultMember("Item")]
 internal abstract class JsonValueBase : IPropertyBag
 {
 	protected abstract string AsString();
 
 	protected abstract double AsNumber();
-
-	protected static readonly decimal Zero = new decimal(0.1d);
 
 	string IPropertyBag.GetString()
 	{

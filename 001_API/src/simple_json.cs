@@ -10,7 +10,7 @@ internal enum NodeKind
     Array,
     MemberValue
 }
-[System.Reflection.DefaultMemberAttribute("Item")] interface IPropertyBag
+interface IPropertyBag
 {
     string GetString();
     double GetNumber();

@@ -76,7 +76,7 @@ namespace Pridavex.CoreSocial.API
 			this.postData = postData;
 			this.headers = headers;
 			// Timeout arrives in milliseconds and is stored in seconds: 5000 becomes 5f.
-			this.timeout = (float) timeout / 1000f;
+			this.timeout = timeout / 1000f;
 			this.parser = parser;
 		}
 
