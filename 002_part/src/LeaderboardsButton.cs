@@ -69,7 +69,7 @@ public class LeaderboardsButton : MonoBehaviour
 		MonoBehaviorSingleton<GUI3DManager>.Instance.ExecuteTransition(button.ExcuteTransition, false);
 	}
 	
-	private void OnLoginFailed(string obj)
+	private void OnLoginFailed(string error)
 	{
 		SolnoLioSocial.fbLoginDidSucceedEvent -= OnLoginSuccess;
 		SolnoLioSocial.fbLoginDidFailEvent -= OnLoginFailed;

@@ -59,9 +59,9 @@ public class LoginSocialButton : MonoBehaviour
 		SolnoLioSocial.Instance.RetrieveFacebookUserInfo();
 	}
 	
-	private void OnLoginFailed(string obj)
+	private void OnLoginFailed(string error)
 	{
-		Debug.Log("Login Failed: "+obj);
+		Debug.Log("Login Failed: "+error);
 		SolnoLioSocial.fbLoginDidSucceedEvent -= OnLoginSuccess;
 		SolnoLioSocial.fbLoginDidFailEvent -= OnLoginFailed;
 		GUI3DPopupManager.Instance.ShowPopup("Error",
@@ -69,7 +69,7 @@ public class LoginSocialButton : MonoBehaviour
 	}
 	
 	
-	private void OnRequestSuccess(SocialUserData obj)
+	private void OnRequestSuccess(SocialUserData userData)
 	{
 		Debug.Log("OnRequestSuccess...");
 		// Closes the Processing popup before moving to the main menu.
@@ -88,7 +88,7 @@ public class LoginSocialButton : MonoBehaviour
 		GUI3DPopupManager.Instance.CloseCurrentPopup(GUI3DPopupManager.PopupResult.No);
 	}
 	
-	private void OnRequestFailed(string obj)
+	private void OnRequestFailed(string error)
 	{
 		// Closes Processing first so the error popup replaces it rather than queueing behind it.
 		GUI3DPopupManager.Instance.CloseCurrentPopup(GUI3DPopupManager.PopupResult.No);

@@ -12,11 +12,11 @@ public class PadControllerEnabler : MonoBehaviour
         padController = GetComponent<GUI3DPadController>();
     }
 
-    void OnChangeState(string obj)
+    void OnChangeState(string state)
     {
         // Pad navigation is turned off on gameplay screens and the revive screen, and on for every
         // other state.
-        if(obj == "Hud" || obj == "IntroHud" || obj == "TutorialHud" || obj == "Resurrect") {
+        if(state == "Hud" || state == "IntroHud" || state == "TutorialHud" || state == "Resurrect") {
             if(padController != null) {
                 padController.enabled = false;
             }

@@ -164,16 +164,16 @@ public class ResurrectGUI : MonoBehaviour
                 string message = string.Empty;
                 // Item 2000 is the pack offered in the not-enough-gems popup; its pack count and
                 // local price fill the message.
-                MarketItemInfo min = (MarketItemInfo)MonoBehaviorSingletonCreate<Shop>.Instance.GetItem(2000);
+                MarketItemInfo gemsPack = (MarketItemInfo)MonoBehaviorSingletonCreate<Shop>.Instance.GetItem(2000);
 
                 // Online the message shows the price, offline it points to the store without one.
                 if(Application.internetReachability != NetworkReachability.NotReachable) {
                     message = GUI3DLocalization.Instance.GetText("Popups", "BuySomeFor", "!BAD_TEXT!");
-                    message = string.Format(message, min.PackCount, min.LocalCurrencyPrice);
+                    message = string.Format(message, gemsPack.PackCount, gemsPack.LocalCurrencyPrice);
                 }
                 else {
                     message = GUI3DLocalization.Instance.GetText("Popups", "BuySomeOnStore", "!BAD_TEXT!");
-                    message = string.Format(message, min.PackCount);
+                    message = string.Format(message, gemsPack.PackCount);
                 }
 
                 GUI3DPopupManager.Instance.ShowPopup("NotEnoughForResurrect", message, OnCloseNotEnoughMoney);

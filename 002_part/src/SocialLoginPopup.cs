@@ -82,22 +82,22 @@ public class SocialLoginPopup : MonoBehaviour
         SolnoLioSocial.Instance.RetrieveFacebookUserInfo();
     }
 
-    void OnLoginFailed(string obj)
+    void OnLoginFailed(string error)
     {
-		Debug.Log("Login Failed: " + obj);
+		Debug.Log("Login Failed: " + error);
         SolnoLioSocial.fbLoginDidSucceedEvent -= OnLoginSuccess;
         SolnoLioSocial.fbLoginDidFailEvent -= OnLoginFailed;
         GUI3DPopupManager.Instance.ShowPopup("Error", GUI3DLocalization.Instance.GetText("LoginSocial", "CouldntLoginFacebook", "!BAD_TEXT!"));
     }
 
-    void OnRequestSuccess(SocialUserData obj)
+    void OnRequestSuccess(SocialUserData userData)
     {
         GUI3DPopupManager.Instance.CloseCurrentPopup(GUI3DPopupManager.PopupResult.No);
         SolnoLioSocial.fbRequestUserDataSucceededEvent -= OnRequestSuccess;
         SolnoLioSocial.fbRequestFailedEvent -= OnRequestFailed;
-        // obj.Gender must not be null. It is stored as true only for "male" in any letter case,
+        // userData.Gender must not be null. It is stored as true only for "male" in any letter case,
         // and anything else is false.
-        SolnoLioPlayerInfoManager.Instance.AddPlayerInfo(obj.Id, SystemInfo.deviceUniqueIdentifier, obj.Name, obj.Username, obj.Gender.ToLower() == "male", obj.Birthday, obj.Email, obj.Location, obj.LocationId);
+        SolnoLioPlayerInfoManager.Instance.AddPlayerInfo(userData.Id, SystemInfo.deviceUniqueIdentifier, userData.Name, userData.Username, userData.Gender.ToLower() == "male", userData.Birthday, userData.Email, userData.Location, userData.LocationId);
     }
 
     private void OnSync(bool res)
@@ -106,7 +106,7 @@ public class SocialLoginPopup : MonoBehaviour
 		Loader.LoadLevel(Loader.GetMainMenuLevelName());
     }
 
-    void OnRequestFailed(string obj)
+    void OnRequestFailed(string error)
     {
         GUI3DPopupManager.Instance.CloseCurrentPopup(GUI3DPopupManager.PopupResult.No);
         SolnoLioSocial.fbRequestUserDataSucceededEvent -= OnRequestSuccess;
