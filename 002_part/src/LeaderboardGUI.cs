@@ -93,7 +93,7 @@ public class LeaderboardGUI : MonoBehaviorSingletonGUI3D<LeaderboardGUI>
         timeCounter += Time.deltaTime;
         // Finished items are gathered here and removed after the loop, since removing from
         // pendingRequests inside the foreach would break the enumeration.
-        List<TextureRequest> pending = new List<TextureRequest>();
+        List<TextureRequest> finished = new List<TextureRequest>();
         foreach (TextureRequest item in pendingRequests)
         {
             if (item.request != null)
@@ -101,7 +101,7 @@ public class LeaderboardGUI : MonoBehaviorSingletonGUI3D<LeaderboardGUI>
                 if (string.IsNullOrEmpty(item.request.error) && (item.request.isDone))
                 {
                     SocialTextureCacheManager.CacheTexture(item.url, item.request);
-                    pending.Add(item);
+                    finished.Add(item);
                 }
                 else
                 {
@@ -110,7 +110,7 @@ public class LeaderboardGUI : MonoBehaviorSingletonGUI3D<LeaderboardGUI>
                         // Each failure adds 0.05 s to the gap between requests: after three
                         // failures the gap is 0.2 s, and it never goes above 1.5 s.
                         TEXTURE_REQUEST_DELAY = Mathf.Min(1.5f, TEXTURE_REQUEST_DELAY + 0.05f);
-                        pending.Add(item);
+                        finished.Add(item);
                         Debug.Log("ERROR LOADING IMAGE, DELAY: " + TEXTURE_REQUEST_DELAY);
                         // A failed url goes to the back of the queue with no limit on attempts, so
                         // a url that always fails keeps being retried.
@@ -120,9 +120,9 @@ public class LeaderboardGUI : MonoBehaviorSingletonGUI3D<LeaderboardGUI>
             }
         }
 
-        if (pending.Count > 0)
+        if (finished.Count > 0)
         {
-            foreach (TextureRequest tr in pending)
+            foreach (TextureRequest tr in finished)
             {
                 pendingRequests.Remove(tr);
             }
@@ -359,8 +359,7 @@ public class LeaderboardGUI : MonoBehaviorSingletonGUI3D<LeaderboardGUI>
                 }
             }
 
-            string player_url = string.Empty;
-            player_url = "http://graph.facebook.com/" + GamePlayer.FacebookPlayerId + @"/picture?width=128&height=128";
+            string player_url = "http://graph.facebook.com/" + GamePlayer.FacebookPlayerId + @"/picture?width=128&height=128";
 
 
             // The player's row is always added, even if the player was not in the score data.

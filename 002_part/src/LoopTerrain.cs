@@ -83,7 +83,7 @@ public class LoopTerrain : MonoBehaviour
 			brightness = Mathf.MoveTowards(brightness, 0f, tintSpeed * Time.deltaTime);
 			// In credits the camera fades to black and the add colour rises to white as brightness
 			// falls.
-			Color camColor = (Color)Color32.Lerp(Color.white * 0f, startingCameraColor, brightness);
+			Color camColor = Color32.Lerp(Color.white * 0f, startingCameraColor, brightness);
 			Color matColor = Color.white * brightness;
 			Color addColor = Color.white * (1f - brightness);
 			MonoBehaviorSingleton<MainMenuPlayer>.Instance.HideParticles();
@@ -112,7 +112,7 @@ public class LoopTerrain : MonoBehaviour
 			else
 				brightness = Mathf.MoveTowards(brightness, 1f, tintSpeed * Time.deltaTime);
 			
-			Color camColor = (Color)Color32.Lerp(Color.white * blackBrightness, startingCameraColor, brightness);
+			Color camColor = Color32.Lerp(Color.white * blackBrightness, startingCameraColor, brightness);
 			Color matColor = Color.white * brightness;
 			
 			for(int j = 0; j < creditsFGMaterials.Count; j++)

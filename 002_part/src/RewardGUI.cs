@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -22,8 +21,6 @@ public class RewardGUI : MonoBehaviour
     public GUI3DObject ItemIcon;
     
     GameObject model;
-	
-	private static Dictionary<string, int> fq;
 
 	/// <summary>
 	/// The gear preview is instantiated by this component and owned by it. Destroying it here, and
@@ -146,7 +143,7 @@ public class RewardGUI : MonoBehaviour
 						GameObject resourcesPrefab = Resources.Load(prefabDir + prefabName) as GameObject;
 						if(resourcesPrefab != null) {
 							
-							model = (GameObject)Instantiate(resourcesPrefab);
+							model = Instantiate(resourcesPrefab);
 							if(model != null) {
 
 								// remove MonoBehaviours now
@@ -264,9 +261,7 @@ public class RewardGUI : MonoBehaviour
 						// For a Scarf reward, rewardItemId must name a GearInfo in the shop,
 						// because the cast and scarf.Name depend on it. The scarf mesh is
 						// reskinned in place, so it keeps that look until the next scarf reward.
-						int scarfId = System.Convert.ToInt32(rewardItemId);
-						
-						ItemInfo scarf = MonoBehaviorSingletonCreate<Shop>.Instance.GetItem(scarfId);
+						ItemInfo scarf = MonoBehaviorSingletonCreate<Shop>.Instance.GetItem(rewardItemId);
 						string scarfPrefab = ((GearInfo)scarf).Prefab;
 						
 						Texture scarfSkin = MonoBehaviorSingleton<AccessoryManager>.Instance.GetAccessoryPrefabSkinTexture(scarfPrefab);

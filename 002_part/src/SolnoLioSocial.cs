@@ -157,7 +157,7 @@ public class SolnoLioSocial : MonoBehaviour {
 	
 	// FACEBOOK TEMPLATE FUNCTIONS
 	public bool IsFacebookLoggedIn()  {
-		return FB.IsLoggedIn;;   
+		return FB.IsLoggedIn;   
 	}
 
 	public void ExtendFacebookAccessToken() {
@@ -203,24 +203,24 @@ public class SolnoLioSocial : MonoBehaviour {
 
 	private void APICallback(IGraphResult result)
 	{		
-		IDictionary<string, object> obj = result.ResultDictionary;
+		IDictionary<string, object> fields = result.ResultDictionary;
 		
 		// Missing fields keep their previous or default values instead of throwing.
-		if (obj.ContainsKey ("name")) {
-			userData.Name = obj ["name"].ToString ();
+		if (fields.ContainsKey ("name")) {
+			userData.Name = fields ["name"].ToString ();
 		}
 		
-		UnityEngine.MonoBehaviour.print (obj ["name"].ToString ());
+		UnityEngine.MonoBehaviour.print (fields ["name"].ToString ());
 		
-		if (obj.ContainsKey ("gender")) {
-			userData.Gender = obj ["gender"].ToString ();
+		if (fields.ContainsKey ("gender")) {
+			userData.Gender = fields ["gender"].ToString ();
 		}
 		
-		if (obj.ContainsKey ("locale")) {
-			userData.LocationId = obj ["locale"].ToString ();
+		if (fields.ContainsKey ("locale")) {
+			userData.LocationId = fields ["locale"].ToString ();
 		}
-		if (obj.ContainsKey ("hometown")) {
-			Dictionary<string,object> hometown = obj["hometown"] as Dictionary<string,object>;
+		if (fields.ContainsKey ("hometown")) {
+			Dictionary<string,object> hometown = fields["hometown"] as Dictionary<string,object>;
 			if(hometown.ContainsKey("name")) {
 				userData.Location = hometown["name"].ToString();
 			}
@@ -291,7 +291,7 @@ public class SolnoLioSocial : MonoBehaviour {
 	
 		// Expects ResultDictionary["friends"]["data"] to be a list of dictionaries. Any other
 		// shape throws a cast or key exception before the cache is replaced.
-		List<object> candidatesDict = (List<object>) ((Dictionary<string, object>)((IDictionary<string, object>)result.ResultDictionary)["friends"])["data"];
+		List<object> candidatesDict = (List<object>) ((Dictionary<string, object>)result.ResultDictionary["friends"])["data"];
 		this.lastFriendsList = new SocialUserFriend[candidatesDict.Count];
 		for(int i =0; i < lastFriendsList.Length; ++i) {
 			
